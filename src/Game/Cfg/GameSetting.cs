@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using PFramework;
+using PFramework.Cfg;
+using UnityEngine;
+
+namespace Game.Cfg
+{
+	[Serializable]
+	[PreferBinarySerialization]
+	public class GameSetting : CfgBase
+	{
+		 [SerializeField]
+		 private List<GameSettingEntry> _entryList = new List<GameSettingEntry>();
+		/// <summary>
+		/// 新增条目
+		/// </summary>
+		/// <param name="data"></param>
+		public override void AddEntry(EERowData data)
+		{
+			// A row of the wrong type is stored as null.
+			_entryList.Add(data as GameSettingEntry);
+		}
+
+		/// <summary>
+		/// 获取数据条目数量
+		/// </summary>
+		/// <returns></returns>
+		public override int GetEntryCount()
+		{
+		    return _entryList.Count;
+		}
+
+		/// <summary>
+		/// 通过索引获取一条数据
+		/// </summary>
+		/// <param name="index"></param>
+		/// <returns></returns>
+		public GameSettingEntry GetEntryByIndex(int index)
+		{
+		    // Throws when index is out of range.
+		    return _entryList[index];
+		}
+
+		/// <summary>
+		/// 加载完成数据
+		/// </summary>
+		public override void OnCfgLoad()
+		{
+			// An empty table skips the per-row load hook.
+			if (_entryList == null || _entryList.Count == 0)
+			{
+				return;
+			}
+			
+			for(int i = 0; i < _entryList.Count; i++)
+			{
+			    _entryList[i].OnEntryLoad();
+			}
+		}
+
+		/// <summary>
+		/// 设置语言
+		/// </summary>
+		/// <param name="language"></param>
+		public override void SetLanguage(SystemLanguage language)
+		{
+		    // Asset name is the type name plus the language enum name.
+		    string localAssetName = this.GetType().Name + "_" + language;
+		    GameSettingLocalBase gameSettingLocalBase = null;
+		    LocalizationCfgBase asset = Peach.LoadSync<LocalizationCfgBase>(SettingsBase.GetSettings<CfgSettings>().cfgAssetsLoadPath + "/" + localAssetName);
+		    if (asset != null)
+		    {
+		        gameSettingLocalBase = asset as GameSettingLocalBase;
+		        
+		        // 加载本地化的Entry数据
+				gameSettingLocalBase.OnCfgLoad();
+		
+				// The localized table needs at least as many rows as this one, in the same order.
+				for (int i = 0; i < _entryList.Count; i++)
+				{
+					// 替换当前文化下的对应数据
+				    _entryList[i].ChangeLocalProperties(gameSettingLocalBase.GetEntryByIndex(i));
+				}   
+		    }
+		    else
+		    {
+		        // A missing language asset keeps the current values and only logs a warning.
+		        PDebug.LogWarning("Load LocalCfg Asset Error " + localAssetName);
+		    }
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using Figure;
+using ObtaBex;
+using Singleton;
+using Velrafen;
+using Velrafen.Server;
+using UnityEngine;
+
+public class GameManager : MonoSingleton<GameManager>
+{
+    public void InIt()
+    {
+        Debug.Log("初始化");
+    }
+
+
+
+    private void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            Debug.Log("暂停");
+
+            // The timestamp is stored in seconds as an int so the offline span can be measured on
+            // resume.
+            OfflineDate.LastClickPageTime.Value =(int)ServerManager.ServerTime.NowStamp;
+            PlayerDataManager.Instance.offlineDate.Save();
+        }
+        else
+        {
+            // On resume the offline popup opens only when PopupManager reports it is due.
+            if (PopupManager.Instance.IsOffline())
+            {
+                PopupManager.Instance.OpenOffline();
+            }
+            Debug.Log("开始");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// 定义了页面的排列等级
+
+namespace PFramework.Page
+{
+    public enum E_PageLayer
+    {
+        Default,
+        Window,
+        Popup,
+        Top,
+        Hidden
+    }
+}

@@ -1,0 +1,12 @@
+namespace PFramework.SdkBridge
+{
+    public enum BridgeAdType
+    {
+        Banner,
+        Interstitial,
+        RewardedVideo,
+        Native,
+        Offerwall,
+        Unknown
+    }
+}

@@ -1,0 +1,5 @@
+namespace Spine {
+	public interface IHasRendererObject {
+		object RendererObject { get; }
+	}
+}

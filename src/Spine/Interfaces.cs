@@ -1,0 +1,12 @@
+namespace Spine {
+	public interface TextureLoader {
+		void Load (AtlasPage page, string path);
+		void Unload (object texture);
+	}
+
+	public enum TextureWrap {
+		MirroredRepeat,
+		ClampToEdge,
+		Repeat
+	}
+}

@@ -1,0 +1,8 @@
+namespace SuperScrollView
+{
+    public enum GridFixedType
+    {
+        ColumnCountFixed = 0,
+        RowCountFixed = 1
+    }
+}

@@ -1,0 +1,43 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Velrafen
+{
+    public class BarrageItem : MonoBehaviour
+    {
+        public RectTransform rtBG;//背景框
+
+        public Image ImgLV;
+
+        public TextMeshProUGUI txtLV;
+        public TextMeshProUGUI txtComment;
+
+        private int txtCount;
+        Vector2 v2 = Vector2.zero;
+
+        public void UpdateItem(string lv, string name, string chat, Sprite sprite = null)
+        {
+            txtLV.text = lv;
+            txtComment.text = "<color=#18ebed>" + name + ":</color><color=#FFFFFF>" + chat + "</color>";
+            // The length counts name, chat and 3 extra characters; tags are not counted.
+            txtCount = name.Length + chat.Length + 3;
+            // More than 48 characters uses the two-line height, 66 instead of 33.
+            if (txtCount > 48)
+            {
+                v2.y = 66;
+            }
+            else
+            {
+                v2.y = 33;
+            }
+            // Width is 20 units per character; 30 characters make 600.
+            v2.x = txtCount * 20;
+            rtBG.sizeDelta = v2;
+            if (sprite != null)
+            {
+                ImgLV.sprite = sprite;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velrafen
+{
+    public enum BounsWithdrawErrorCode
+    {
+        Success = 0,
+        WXNotBind = 20201,
+        WithdrawTooMuch = 20202,
+        UnknownError = 20203,
+    }
+  
+}

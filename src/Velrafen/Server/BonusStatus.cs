@@ -1,0 +1,9 @@
+namespace Velrafen.Server
+{
+    public enum BonusStatus
+    {
+        None,
+        CanGet,
+        HasGet,
+    }
+}
