@@ -1,5 +1,8 @@
 using Figure;
 using ObtaBex;
+using PFramework;
+using PFramework.SdkBridge;
+using SDKBridge;
 using Singleton;
 using Velrafen;
 using Velrafen.Server;
@@ -10,6 +13,13 @@ public class GameManager : MonoSingleton<GameManager>
     public void InIt()
     {
         Debug.Log("初始化");
+        SdkBridgeManager.Instance.RegisterAdsBridge(new ArrowAdsSDKBridge());
+        SdkBridgeManager.Instance.RegisterEventBridge(new ArrowEventSDKBridge());
+        Peach.OpenPageAsyncForget("Loading/Prefab/UILoading");
+        if (!PlayerPrefs.HasKey(Consts.privacy_local_key))
+        {
+            Peach.OpenPageAsyncForget(Consts.page_privacy);
+        }
     }
 
 

@@ -1,6 +1,5 @@
 using Figure;
 using Velrafen;
-using Velrafen.Account;
 using Singleton;
 using UnityEngine;
 

@@ -17,7 +17,7 @@ public class PlayerDate:DataBase
     public int VideoCount
     {
         get { return _videoCount; }
-        // The setter adds value to the count rather than replacing it, and saves every time.
-        set { _videoCount += value; Save(); }
+        // The setter replaces the count and saves every time.
+        set { _videoCount = value; Save(); }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Velrafen;
 using Velrafen.Server;
 using System;
 using Game.Cfg;
@@ -205,6 +206,7 @@ namespace Figure
             {
                 _useItemDateServer = JsonUtility.FromJson<UseItemDateServer>(PlayerDataManager.Instance.UserInfo.data);
                 _useItemDate = PFramework.Peach.LoadData<UseItemDate>();
+                itemLevellist = useItemDateServer.useItemLevel;
                 // If there is no local save, each performer is rebuilt from config at its server
                 // level. Income is then multiplied by that performer's promotion factor.
                 if (useItemDate.useItemDateList.Count == 0)
@@ -228,8 +230,6 @@ namespace Figure
                         useItemDate.useItemDateList[i].mUnclk = useItemDateServer.useItemDateServerList[i].mUnclk;
                     }
                 }
-
-                itemLevellist = useItemDateServer.useItemLevel;
             }
         }
         /// <summary>

@@ -11,7 +11,7 @@ namespace ObtaBex
     /// <summary>
     /// 游戏框架相关的公共类
     /// </summary>
-    public class Utility
+    public static class Utility
     {
         /// <summary>
         /// All timestamp conversions in this class measure from this UTC epoch.
@@ -36,7 +36,7 @@ namespace ObtaBex
         /// </summary>
         /// <param name="unixTimeStamp">时间戳</param>
         /// <returns>时间</returns>
-        public static DateTime UnixTimeStampToDateTime(int unixTimeStamp)
+        public static DateTime UnixTimeStampToDateTime(this int unixTimeStamp)
         {
             return Epoch.AddSeconds(unixTimeStamp).ToUniversalTime();
         }

@@ -86,12 +86,21 @@ namespace SDKBridge
         #endregion
 
         /// <summary>
-        /// SDK type and action codes are cast straight to the bridge enums, so both numbering
-        /// schemes must stay in step.
+        /// SDK types and actions are numbered unlike the bridge enums, so they are mapped by
+        /// meaning: types case by case (splash and float ads have no bridge type), actions by name.
         /// </summary>
         private void ReceiveAdsMessage(AdMessage message)
         {
-            AdsStateMessage stateMessage = new AdsStateMessage((BridgeAdType)message.type, (BridgeAdState)message.action, message.adPlacement, message.errorCode, message.errorMessage);
+            BridgeAdType type = message.type switch
+            {
+                AdType.BANNER => BridgeAdType.Banner,
+                AdType.INTERSTITIAL => BridgeAdType.Interstitial,
+                AdType.REWARDVIDEO => BridgeAdType.RewardedVideo,
+                AdType.NATIVE => BridgeAdType.Native,
+                _ => BridgeAdType.Unknown
+            };
+            BridgeAdState state = System.Enum.Parse<BridgeAdState>(message.action.ToString(), true);
+            AdsStateMessage stateMessage = new AdsStateMessage(type, state, message.adPlacement, message.errorCode, message.errorMessage);
             EnqueueAdState(stateMessage);
         }
 

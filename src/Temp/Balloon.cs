@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Newtonsoft.Json;
 using ObtaBex;
-using Common.Developer;
 using Velrafen;
 
 namespace Temp
@@ -21,7 +20,7 @@ namespace Temp
         public Button qiQiuBtn;
         public Button qiQiuVideoBtn;
         public GameObject jinJi;
-        public UIParticleMove uiParticleMove;
+        public UIParticleEffect uiParticleMove;
         public AnimationCurve animationCurve;
         private int TimeNum = 0;
         private bool isMove = false;
@@ -101,7 +100,7 @@ namespace Temp
             TextMeshProUGUI text = transform.GetChild(1).GetComponent<TextMeshProUGUI>();
             if(transform.childCount > 2)
             {
-                transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = "X" + PlayerDataManager.Instance.gameSetting.RVMoneyNum;
+                transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = "X" + PlayerDataManager.Instance.gameSetting.RVMoneyNum;
             }
             text.text = FigureManager.Instance.ToMoneyShowStr(coin);
             rect.anchoredPosition = new Vector2(0, 200f);

@@ -63,10 +63,10 @@ namespace Temp
 			moneyEntry = money.GetMoneyEntry(thisIndex);
 			moneyText.text = moneyEntry.Money / 100f + "元";
 			Debug.Log(PlayerDataManager.Instance.UserInfo.login_day);
-			// login_day is 1-based; the index is capped at GetEntryCount, so days past the table
-			// reuse the last reachable index.
+			// login_day is 1-based; the index is capped at the last row, so days past the table
+			// reuse the last row.
 			int index = PlayerDataManager.Instance.UserInfo.login_day - 1;
-			index = index > box.GetEntryCount() ? box.GetEntryCount() : index;
+			index = index >= box.GetEntryCount() ? box.GetEntryCount() - 1 : index;
 			boxEntry = box.GetEntryByIndex(index);
 			thisRectTrs.pivot = PopupManager.Instance.SetPivot();
 			// For the first few videos (count up to 3) the ad marker child is hidden and the label

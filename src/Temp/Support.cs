@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using PFramework;
 using PFramework.Page;
 using Velrafen.Ads;
-using PFramework.Extension;
 using Velrafen;
 
 namespace Temp
@@ -225,7 +224,7 @@ namespace Temp
                     EventUtility.LogEvent("cus_ad_click_rv_hongbaobaoxiang");
                     break;
                 case GiftType.Fs:
-                    FigureManager.Instance.ItemAddLevel(entry.ID, entry.Key);
+                    FigureManager.Instance.ItemAddLevel(entry.ID, entry.Content);
                     Peach.PublishEvent("event_star_income_chagne");
                     PopupManager.Instance.StartFlay(icon.transform.position, FlyType.Level);
                     EventUtility.LogEvent("cus_ad_click_rv_fensilibao");

@@ -1,6 +1,5 @@
 using Game.Cfg;
 using PFramework;
-using Velrafen.RechargeShop;
 using Velrafen.Server;
 using Singleton;
 using TMPro;

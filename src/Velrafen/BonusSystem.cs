@@ -6,7 +6,6 @@ using Singleton;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json.Linq;
-using Velrafen.RechargeShop;
 using PFramework.Event;
 using Figure;
 using Game.Cfg;

@@ -85,7 +85,7 @@ namespace Velrafen
                  Peach.PublishEvent("event_star_income_chagne");
                  Peach.PublishEvent("event_star_level_up");
                  Peach.PublishEvent("event_buy_fans");
-                 CSharpSingleton<PlayerDataManager>.Instance.AddRedPacketProgress(CSharpSingleton<PlayerDataManager>.Instance.gameSetting.FreeMoney);
+                 CSharpSingleton<PlayerDataManager>.Instance.AddRedPacketProgress(CSharpSingleton<PlayerDataManager>.Instance.gameSetting.FreeMoney, CSharpSingleton<PlayerDataManager>.Instance.gameSetting.FreeMoney);
                  
                  // A gift box opens on every FsLevel-th fan count, e.g. with FsLevel 10 at counts
                  // 10, 20, 30.

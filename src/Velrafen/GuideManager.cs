@@ -1,5 +1,4 @@
 using Game.Cfg;
-using PDatabase;
 using PFramework;
 using Singleton;
 using UnityEngine;
@@ -20,7 +19,7 @@ namespace Velrafen
         {
         }
 
-        public async void OpenGuidePage(Transform trans, GuideType guide = GuideType.Null)
+        public async void OpenGuidePage(Transform trans = null, GuideType guide = GuideType.Null)
         {
             await Peach.OpenPageAsync("Guide/Prefabs/UIGuide");
             // The UIGuide is found by the "Guide" tag only after the page has loaded, so the page

@@ -3,7 +3,6 @@ using System.Numerics;
 using UnityEngine;
 using Game.Cfg;
 using PFramework;
-using Toolkit;
 
 namespace Velrafen
 {

@@ -166,8 +166,6 @@ namespace Velrafen
 
             GiftInfo giftInfo = _data.GetGiftInfo(giftId);
             int giftCount = giftInfo == null ? 0 : giftInfo.count;
-            // The award event reports whether an owned copy paid for the gift.
-            bool isFree = giftCount > 0;
             // A gift still on cooldown is refused with no change or save.
             if (starGift.RemainTime > 0)
             {
@@ -191,7 +189,8 @@ namespace Velrafen
             }
 
             _data.Save();
-            Peach.PublishEvent("event_give_star_award", giftId, isFree);
+            // The second argument says the system sent it; the player gives this one.
+            Peach.PublishEvent("event_give_star_award", giftId, false);
         }
     }
 }

@@ -172,7 +172,7 @@ namespace Velrafen
             if (ServerManager.IsBind)
             {
                 var status = await BonusSystem.Instance.BounsWithdraw();
-                if (status == Ret.Success)
+                if (status == BounsWithdrawErrorCode.Success)
                 {
                     UIToastPopup.Show("提现成功");
                 }
@@ -193,7 +193,7 @@ namespace Velrafen
                 }
 
                 var status = await BonusSystem.Instance.BounsWithdraw();
-                if (status == Ret.Success)
+                if (status == BounsWithdrawErrorCode.Success)
                 {
                     UIToastPopup.Show("提现成功");
                 }

@@ -1,5 +1,4 @@
 using PFramework;
-using PFramework.Example;
 using PFramework.Page;
 using UniRx;
 using UnityEngine;

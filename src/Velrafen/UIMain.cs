@@ -258,7 +258,7 @@ namespace Velrafen
                 Peach.PublishEvent("event_buy_fans");
                 // Each successful purchase also advances the red packet progress by the configured
                 // FreeMoney amount.
-                PlayerDataManager.Instance.AddRedPacketProgress(PlayerDataManager.Instance.gameSetting.FreeMoney);
+                PlayerDataManager.Instance.AddRedPacketProgress(PlayerDataManager.Instance.gameSetting.FreeMoney, PlayerDataManager.Instance.gameSetting.FreeMoney);
 
                 // The fan reward opens every FsLevel levels. For example, with FsLevel 10 it opens
                 // at levels 10, 20 and 30.

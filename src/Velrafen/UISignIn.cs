@@ -101,9 +101,8 @@ namespace Velrafen
             Peach.PublishEvent("event_sign_in");
 
             Game.Cfg.SignIn config = Peach.GetCfg<Game.Cfg.SignIn>();
-            // After the increment, AlreadySignInDay - 1 is the same zero-based index as
-            // earnedIndex; e.g. signing day 3 reads entry 2.
-            var earnedReward = config.GetEntryByIndex(sigininInfo.AlreadySignInDay - 1).Reward;
+            // earnedIndex is the zero-based index of the day just signed; e.g. signing day 3 reads entry 2.
+            var earnedReward = config.GetEntryByIndex(earnedIndex).Reward;
             var endPos = SignInItems[earnedIndex].RedPacketPos;
 
             PopupManager.Instance.SetEndPos(GetComponent<RectTransform>(), endPos);

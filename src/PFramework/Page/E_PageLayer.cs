@@ -6,6 +6,7 @@ namespace PFramework.Page
     {
         Default,
         Window,
+        Common,
         Popup,
         Top,
         Hidden

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Arrow;
-using Arrow.ads;
 using PFramework;
 using Singleton;
 using UniRx.Async;

@@ -87,7 +87,7 @@ namespace Velrafen.Data
         /// </summary>
         public TaskInfo GetTaskInfo(int taskId,TaskTabType tabType)
         {
-            List<TaskInfo> infos = tabType == TaskTabType.Daily ? _dailyTaskInfos : _achievementTaskInfos;
+            List<TaskInfo> infos = tabType == TaskTabType.DailyTask ? _dailyTaskInfos : _achievementTaskInfos;
             foreach (var info in infos)
             {
                 if (info.taskId == taskId)
@@ -101,7 +101,7 @@ namespace Velrafen.Data
 
         public bool CanGetAward(TaskTabType taskTab)
         {
-            List<TaskInfo> infos = taskTab == TaskTabType.Daily ? _dailyTaskInfos : _achievementTaskInfos;
+            List<TaskInfo> infos = taskTab == TaskTabType.DailyTask ? _dailyTaskInfos : _achievementTaskInfos;
             foreach (var info in infos)
             {
                 if (info.CanGetAward)

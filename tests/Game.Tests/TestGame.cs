@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using GameServerStandIn;
+using PFramework.Page;
+using Player;
+using Velrafen;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game, started once for the whole run as the Player starts it, against the game server
+    /// stand-in on a free port; and the Player itself, run as a program for tests across starts.
+    /// </summary>
+    public static class TestGame
+    {
+        public static readonly GameServer Server = new GameServer();
+        public static readonly string DataDir = NewDataDir();
+        static bool _started;
+
+        static TestGame()
+        {
+            Server.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        }
+
+        public static string NewDataDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// The main page of the in-process game: the first call plays through the privacy popup
+        /// and the loading page. The tutorial is saved as done, so that it does not cover the
+        /// pages (GuideTests walk it in a Player of their own).
+        /// </summary>
+        public static UIMain MainPage()
+        {
+            if (!_started)
+            {
+                _started = true;
+                File.WriteAllText(Path.Combine(DataDir, "GuideData.json"),
+                    "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
+                Host.Start();
+                RunUntil(() => Page<UILoading>() != null);
+                Host.Click("agreeButton");
+                RunUntil(() => PlayerDataManager.Instance.IsInitFinished);
+                Host.Click("BtnStartGame");
+                RunUntil(() => Page<UIMain>() != null);
+            }
+            return Page<UIMain>();
+        }
+
+        public static T Page<T>() where T : PageBase
+        {
+            return PageManager.Instance.OpenPages.OfType<T>().LastOrDefault(page => !page.IsClosed);
+        }
+
+        /// <summary>
+        /// Runs frames, paced in real time so that server answers arrive, until done is true.
+        /// </summary>
+        public static void RunUntil(Func<bool> done, float seconds = 10)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Host.Wait(1f / Host.FramesPerSecond);
+            }
+            Assert.True(done(), "timed out");
+        }
+
+        /// <summary>
+        /// Runs game time without waiting in real time.
+        /// </summary>
+        public static void Frames(int count)
+        {
+            Host.Wait((float)count / Host.FramesPerSecond, false);
+        }
+
+        /// <summary>
+        /// Runs the Player program with the commands as its input, against the test server.
+        /// </summary>
+        public static string RunPlayer(string dataDir, string commands)
+        {
+            string player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
+            var info = new ProcessStartInfo("dotnet", $"\"{player}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            info.Environment["GAME_SERVER_URL"] = Server.Url;
+            info.Environment["GAME_DATA_DIR"] = dataDir;
+            using var process = Process.Start(info);
+            process.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            Assert.True(process.WaitForExit(60000));
+            return output;
+        }
+    }
+}
