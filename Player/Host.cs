@@ -133,16 +133,24 @@ namespace Player
 
         /// <summary>
         /// Pointer down, click and pointer up on the active Button whose object name, or the end
-        /// of whose path, is the given name.
+        /// of whose path, is the given name; NAME#N takes the N-th such button (from 1), for rows
+        /// that share a name.
         /// </summary>
         public static bool Click(string name)
         {
+            int skip = 0;
+            int mark = name.LastIndexOf('#');
+            if (mark > 0)
+            {
+                skip = int.Parse(name.Substring(mark + 1)) - 1;
+                name = name.Substring(0, mark);
+            }
             foreach (Transform page in PageRoots())
             {
                 foreach (var (trans, path) in Walk(page, page.name))
                 {
                     Button button = trans.GetComponent<Button>();
-                    if (button == null || (trans.name != name && !path.EndsWith("/" + name)))
+                    if (button == null || (trans.name != name && !path.EndsWith("/" + name)) || skip-- > 0)
                     {
                         continue;
                     }
