@@ -1,6 +1,7 @@
 // Part of the stand-in for Unity's UnityEngine.Resources: builds a prefab ASSET from "<path>.prefab.json"
-// (name, active, tag, text, components, fields, arrays, assets, children), then wires every serialized
-// GameObject/Component field to the first descendant of that name (breadth-first), adding the component or a
+// (name, active, tag, text, components, fields, arrays, assets, refs, children), then wires every serialized
+// GameObject/Component field to the first descendant of that name, or of the name "refs" gives for the field
+// (breadth-first), adding the component or a
 // blank child carrying it when missing. Array/List fields get "<field><i>" for each index.
 using System;
 using System.Collections;
@@ -182,6 +183,7 @@ namespace UnityEngine
         {
             var assets = node?["assets"] as JObject;
             var arrays = node?["arrays"] as JObject;
+            var refs = node?["refs"] as JObject;
             foreach (FieldInfo field in Object.SerializedFields(component.GetType()))
             {
                 Type type = field.FieldType;
@@ -195,7 +197,7 @@ namespace UnityEngine
                 }
                 if (IsWired(type))
                 {
-                    field.SetValue(component, Descendant(component.transform, field.Name, type, blanks));
+                    field.SetValue(component, Descendant(component.transform, (string)refs?[field.Name] ?? field.Name, type, blanks));
                     continue;
                 }
                 Type element = type.IsArray ? type.GetElementType()
