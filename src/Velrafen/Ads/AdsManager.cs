@@ -165,10 +165,7 @@ namespace Velrafen.Ads
             {
                 UIToastPopup.Show("广告加载失败，请重试");
                 //重新加载广告
-                foreach (var keyValue in adsInfo)
-                {
-                    sdkBridgeManger.LoadAd(keyValue.Key, keyValue.Value);
-                }
+                Load();
 
                 return false;
             }
