@@ -5,7 +5,6 @@ using ObtaBex;
 using PFramework;
 using Player;
 using Temp;
-using UnityEngine;
 using UnityEngine.EventSystems;
 using Velrafen;
 using Velrafen.Data;
