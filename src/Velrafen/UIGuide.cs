@@ -105,11 +105,11 @@ namespace Velrafen
         {
             // Text is picked by the target's object name, so renaming these objects loses their
             // hints.
-            if (trans.name == "BtnLVUp")
+            if (trans.name == "btnLVUp")
             {
                 txtChat.text = "晋级高级主播后我会有更大的潜力，来为主人赚取更多的收益哦～";
             }
-            else if (trans.name == "FanReward")
+            else if (trans.name == "goFanReward")
             {
                 txtChat.text = "点击增加进度～";
             }
