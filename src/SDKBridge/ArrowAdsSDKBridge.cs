@@ -127,13 +127,8 @@ namespace SDKBridge
                 }
             }
 
-            // With no settings given now or stored before there is no rectangle to load into.
-            if (settings == null)
-            {
-                Debug.LogWarning("ArrowAdsSDKBridge: no native ad settings for " + placement);
-                return;
-            }
-
+            // If no settings were ever stored for this placement, settings is still null here and
+            // this throws.
             var rect = settings.nativeRect;
             m_AdsController.loadNativeAd(placement, string.Empty, rect.left, rect.right, rect.top, rect.bottom);
         }

@@ -105,11 +105,11 @@ namespace Velrafen
         {
             // Text is picked by the target's object name, so renaming these objects loses their
             // hints.
-            if (trans.name == "btnLVUp")
+            if (trans.name == "BtnLVUp")
             {
                 txtChat.text = "晋级高级主播后我会有更大的潜力，来为主人赚取更多的收益哦～";
             }
-            else if (trans.name == "goFanReward")
+            else if (trans.name == "FanReward")
             {
                 txtChat.text = "点击增加进度～";
             }

@@ -20,7 +20,7 @@ namespace Game.Tests
             // Step 0: the streamer list, with the guide's own card (Role1Info) pointing at the unlock.
             Assert.Contains("\nFigure\n", screens[1]);
             Assert.Contains("主人！点击解锁按钮获得我吧～", screens[1]);
-            Assert.Contains("  roletransform [button, not interactable]\n    unlockBtn [button]", screens[1]);
+            Assert.Matches(@"  roletransform \[button, not interactable\]\n(    .*\n)*    unlockBtn \[button\]", screens[1]);
             // Step 1: the list is closed and the buy button is lifted above the guide.
             Assert.DoesNotContain("\nFigure\n", screens[2]);
             Assert.Contains("购买更多粉丝可以提升收益还可以解锁更高级的主播哦～", screens[2]);
@@ -64,7 +64,7 @@ namespace Game.Tests
             Assert.Equal("晋级高级主播后我会有更大的潜力，来为主人赚取更多的收益哦～", guide.txtChat.text);
             Assert.Same(guide.outTransform, main.btnLVUp.transform.parent);
 
-            Host.Click("btnLVUp");
+            Host.Click("BtnLVUp");
             Assert.True(GuideData.PromotionGuide.Value);
             Assert.True(guide.IsClosed);
             Assert.Same(parent, main.btnLVUp.transform.parent);

@@ -8,6 +8,7 @@ using PFramework.Page;
 using Player;
 using UnityEngine.UI;
 using Velrafen;
+using Velrafen.Data;
 using Xunit;
 
 namespace Game.Tests
@@ -104,6 +105,7 @@ namespace Game.Tests
             {
                 Arrow.AdsController.Fill = true;
             }
+            RewardVideoData.LastRvTime.Value = 0;
             second.unlockBtn.onClick.Invoke();
             TestGame.RunUntil(() => FigureManager.Instance.GetItemDate(100020).mUnclk);
             Assert.True(second.GetComponent<Button>().interactable);
@@ -149,7 +151,7 @@ namespace Game.Tests
             Peach.PublishEvent("event_star_income_chagne");
             BigInteger multiplier = BigInteger.Parse(first.mAddGoid) / BigInteger.Parse(roles.getRolesEntry(100010, 70).Revenue);
 
-            Host.Click("btnLVUp");
+            Host.Click("BtnLVUp");
             TestGame.RunUntil(() => TestGame.Page<global::Temp.PromotionPanel>() != null);
             Host.Click("noVideoBtn");
             Assert.Equal(1, first.mLevel);

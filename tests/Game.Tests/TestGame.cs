@@ -43,6 +43,9 @@ namespace Game.Tests
         /// </summary>
         public static UIMain MainPage()
         {
+            // The game's async work started from here resumes on the frame loop, not on the test
+            // runner's own context (which would wait for it at the end of the test).
+            UnityEngine.EngineLoop.Install();
             if (!_started)
             {
                 _started = true;
