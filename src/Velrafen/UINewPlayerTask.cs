@@ -166,6 +166,10 @@ namespace Velrafen
                 item.gameObject.SetActive(true);
                 item.UpdateState(info);
             }
+            for (int i = infos.Count; i < Elementitems.Length; i++)
+            {
+                Elementitems[i].gameObject.SetActive(false);
+            }
         }
 
         private static int CompareTaskInfo(Data.NewPlayerTaskElement left, Data.NewPlayerTaskElement right)
