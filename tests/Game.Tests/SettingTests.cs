@@ -39,6 +39,9 @@ namespace Game.Tests
         public void SettingsPageOpensItsLinksWithANativeAdAndClosesAfterTheDelay()
         {
             TestGame.MainPage();
+            // Loads what an earlier test without fill left unloaded, as the main page does.
+            AdsManager.Instance.Load();
+            TestGame.Frames(1);
             UISetting page = null;
             var open = Watch(() =>
             {

@@ -133,7 +133,8 @@ namespace Game.Tests
             // Unlocked as on the second login day.
             var gift = new StarGiftElement { id = 1002 };
             Gifts.elements.Add(gift);
-            Assert.Equal(0, Data.GetGiftCount(1002));
+            // No stock, whatever an earlier test paid out.
+            Data.GiftInfos.RemoveAll(info => info.giftId == 1002);
             try
             {
                 var row = OpenRow("小心心");
