@@ -77,6 +77,7 @@ namespace Velrafen
                 case 1:
                     buttonState.text = "未完成";
                     buttonGet.SetActive(true);
+                    buttonGet.interactable = true;
                     imgBtn.sprite = imgUnFull;
                     tip.text = "看广告可快速增长红包进度";
                     break;
