@@ -239,6 +239,9 @@ namespace Velrafen.Server
         /// </summary>
         static async Task<ServerResponse<T>> Send<T>(string path, object body)
         {
+            // Sent from the next frame, so the answer never comes in the caller's frame (as a Unity web
+            // request's never does), however fast the server is.
+            await Task.Yield();
             try
             {
                 using var request = new HttpRequestMessage(body == null ? HttpMethod.Get : HttpMethod.Post, BaseUrl + path);
