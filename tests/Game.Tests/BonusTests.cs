@@ -10,6 +10,7 @@ using Player;
 using Velrafen;
 using Velrafen.Server;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -54,20 +55,6 @@ namespace Game.Tests
             Host.Click("BonusEntry/BtnEntry");
             TestGame.RunUntil(() => TestGame.Page<UIBonus>() != null && TestGame.Page<UIBonus>().loadedGo.activeSelf);
             return TestGame.Page<UIBonus>();
-        }
-
-        static bool Toast(string text)
-        {
-            return PageManager.Instance.OpenPages.OfType<UIToastPopup>().Any(toast => !toast.IsClosed && toast.TxtMessage.text == text);
-        }
-
-        static void Close(params PageBase[] pages)
-        {
-            foreach (var page in pages.Where(page => page != null))
-            {
-                page.Close();
-            }
-            TestGame.Frames(1);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using SignInSdk;
 using Velrafen;
 using Velrafen.Server;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -57,20 +58,6 @@ namespace Game.Tests
             Host.Click("buttonGet");
             TestGame.RunUntil(() => TestGame.Page<UIMoney>() != null);
             return TestGame.Page<UIMoney>();
-        }
-
-        static bool Toast(string text)
-        {
-            return PageManager.Instance.OpenPages.OfType<UIToastPopup>().Any(toast => !toast.IsClosed && toast.TxtMessage.text == text);
-        }
-
-        static void Close(params PageBase[] pages)
-        {
-            foreach (var page in pages.Where(page => page != null))
-            {
-                page.Close();
-            }
-            TestGame.Frames(1);
         }
 
         [Fact]

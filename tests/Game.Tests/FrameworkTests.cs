@@ -13,6 +13,8 @@ namespace Game.Tests
             TestGame.MainPage();
             // A frame first puts the game's frame loop behind awaits started from this thread.
             TestGame.Frames(1);
+            // Toasts of earlier tests close themselves first.
+            TestGame.RunUntil(() => TestGame.Page<UIToastPopup>() == null);
             UIToastPopup.Show("");
             Assert.Null(TestGame.Page<UIToastPopup>());
 

@@ -11,6 +11,7 @@ using Velrafen;
 using Velrafen.Data;
 using Velrafen.Server;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -65,12 +66,6 @@ namespace Game.Tests
             open();
             TestGame.RunUntil(() => TestGame.Page<T>() != null);
             return TestGame.Page<T>();
-        }
-
-        static void Close(PageBase page)
-        {
-            page.Close();
-            TestGame.Frames(1);
         }
 
         static FansEntry Fans(int tier) => Peach.GetCfg<Fans>().GetFansRntry(StarId, tier);

@@ -7,6 +7,7 @@ using Player;
 using Velrafen;
 using Velrafen.Server;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -39,15 +40,6 @@ namespace Game.Tests
             Host.Click("btnSign/BtnEntry");
             TestGame.RunUntil(() => TestGame.Page<UISignIn>() != null);
             return TestGame.Page<UISignIn>();
-        }
-
-        static void Close(params PageBase[] pages)
-        {
-            foreach (var page in pages.Where(page => page != null))
-            {
-                page.Close();
-            }
-            TestGame.Frames(1);
         }
 
         static bool SignedToday() => TestGame.Server.FindUser(DeviceId).LastSignInDay == TestGame.Server.Now.Date;

@@ -67,6 +67,26 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Whether a toast with this text is open.
+        /// </summary>
+        public static bool Toast(string text)
+        {
+            return PageManager.Instance.OpenPages.OfType<UIToastPopup>().Any(toast => !toast.IsClosed && toast.TxtMessage.text == text);
+        }
+
+        /// <summary>
+        /// Closes the pages a test opened, and runs the frame that removes them.
+        /// </summary>
+        public static void Close(params PageBase[] pages)
+        {
+            foreach (var page in pages.Where(page => page != null))
+            {
+                page.Close();
+            }
+            Frames(1);
+        }
+
+        /// <summary>
         /// Runs frames, paced in real time so that server answers arrive, until done is true.
         /// </summary>
         public static void RunUntil(Func<bool> done, float seconds = 10)
