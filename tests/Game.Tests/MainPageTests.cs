@@ -30,19 +30,8 @@ namespace Game.Tests
             StarData.ID.Value = Star;
             Item.mUnclk = true;
             Item.mLevel = 11;
-            foreach (Buff buff in RoleInfoManager.Instance.GetRoleInfoByID(Star).buffLsit)
-            {
-                buff.EndTime = -1;
-            }
-            StarGiftData gifts = StarGiftSystem.Instance.Data;
-            if (gifts.GetAutoGiftInfo(Star) == null)
-            {
-                gifts.AutoGiftInfos.Add(new AutoGiftInfo { starId = Star });
-            }
-            gifts.GetAutoGiftInfo(Star).giftCount = PlayerDataManager.Instance.gameSetting.GiftNumber;
             PlayerDataManager.Instance.moneyData.Money = money;
-            Peach.PublishEvent("event_double_off");
-            Peach.PublishEvent("event_star_income_chagne");
+            TestGame.SteadyIncome();
             return page;
         }
 

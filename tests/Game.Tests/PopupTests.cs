@@ -269,8 +269,8 @@ namespace Game.Tests
             TestGame.MainPage();
             SetStar(Setting.MoneyLevel);
             FigureManager.Instance.useItemDate.useItemDateList[0].mLevel = Setting.MoneyLevel;
+            TestGame.SteadyIncome();
             var balloon = TestGame.Page<Balloon>();
-            BigInteger worth = BigInteger.Parse(FigureManager.Instance.AddMyGoid()) * Setting.FreeMoneyTime;
             var log = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(log);
@@ -286,6 +286,8 @@ namespace Game.Tests
                     {
                         continue;
                     }
+                    // The worth of the income of every unlocked streamer, when the balloon shows.
+                    BigInteger worth = BigInteger.Parse(FigureManager.Instance.AddMyGoid()) * Setting.FreeMoneyTime;
                     TestGame.Frames(150);
                     // The curve sways the balloon as it falls.
                     Assert.NotEqual(0f, button.GetComponent<UnityEngine.RectTransform>().anchoredPosition.x);

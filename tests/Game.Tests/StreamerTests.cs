@@ -160,6 +160,9 @@ namespace Game.Tests
 
             // The push has reached the server; the local save is gone; the streamers are rebuilt
             // from the server data that login hands over.
+            // Pushes still on their way land first, so that the last one is the newest.
+            Host.Wait(0.5f);
+            FigureManager.Instance.Save();
             string pushed = UnityEngine.JsonUtility.ToJson(FigureManager.Instance.useItemDateServer);
             TestGame.RunUntil(() => TestGame.Server.FindUser(ObtaBex.Utility.GetDeviceId()).Data == pushed);
             File.Delete(Path.Combine(TestGame.DataDir, "Frigure.json"));

@@ -3,9 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using GameServerStandIn;
+using PFramework;
 using PFramework.Page;
 using Player;
 using Velrafen;
+using Velrafen.Data;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -64,6 +66,27 @@ namespace Game.Tests
         public static T Page<T>() where T : PageBase
         {
             return PageManager.Instance.OpenPages.OfType<T>().LastOrDefault(page => !page.IsClosed);
+        }
+
+        /// <summary>
+        /// Holds the current streamer's income steady: its buffs ended, no automatic star gift to
+        /// come (the day's count used up) and no double income.
+        /// </summary>
+        public static void SteadyIncome()
+        {
+            int star = StarData.ID.Value;
+            foreach (Buff buff in RoleInfoManager.Instance.GetRoleInfoByID(star).buffLsit)
+            {
+                buff.EndTime = -1;
+            }
+            StarGiftData gifts = StarGiftSystem.Instance.Data;
+            if (gifts.GetAutoGiftInfo(star) == null)
+            {
+                gifts.AutoGiftInfos.Add(new AutoGiftInfo { starId = star });
+            }
+            gifts.GetAutoGiftInfo(star).giftCount = PlayerDataManager.Instance.gameSetting.GiftNumber;
+            Peach.PublishEvent("event_double_off");
+            Peach.PublishEvent("event_star_income_chagne");
         }
 
         /// <summary>
