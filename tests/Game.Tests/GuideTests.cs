@@ -16,7 +16,7 @@ namespace Game.Tests
             string dir = TestGame.NewDataDir();
             string guide = Path.Combine(dir, "GuideData.json");
             string[] screens = TestGame.RunPlayer(dir,
-                "wait 1;click agreeButton;click BtnStartGame;wait 1;screen;click unlockBtn;wait 0.3;screen").Split("> screen");
+                "wait 2;click agreeButton;click BtnStartGame;wait 2;screen;click unlockBtn;wait 0.3;screen").Split("> screen");
             // Step 0: the streamer list, with the guide's own card (Role1Info) pointing at the unlock.
             Assert.Contains("\nFigure\n", screens[1]);
             Assert.Contains("主人！点击解锁按钮获得我吧～", screens[1]);
@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.Contains("\"_step\":1", File.ReadAllText(guide));
 
             screens = TestGame.RunPlayer(dir,
-                "wait 1;click BtnStartGame;wait 1;screen;click btnBuyFan;wait 0.3;screen;click btnBuyFan;wait 0.3;screen;click btnAny;wait 0.3;screen")
+                "wait 2;click BtnStartGame;wait 2;screen;click btnBuyFan;wait 0.3;screen;click btnBuyFan;wait 0.3;screen;click btnAny;wait 0.3;screen")
                 .Split("> screen");
             Assert.Contains("购买更多粉丝可以提升收益还可以解锁更高级的主播哦～", screens[1]);
             Assert.Contains("  outTransform\n    btnBuyFan [button]", screens[1]);

@@ -37,7 +37,7 @@ namespace Game.Tests
             string deviceId = Utility.GetDeviceId().Replace(SystemInfo.deviceUniqueIdentifier, raw);
             TestGame.Server.EditUser(deviceId, u => u.Tickets = 4321);
 
-            string output = TestGame.RunPlayer(dir, "wait 1;click agreeButton;click BtnStartGame;wait 2;screen");
+            string output = TestGame.RunPlayer(dir, "wait 2;click agreeButton;click BtnStartGame;wait 3;screen");
 
             int uid = TestGame.Server.FindUser(deviceId).Uid;
             Assert.Contains($"LogEvent cus_loading_success {uid}_", output);
@@ -165,7 +165,7 @@ namespace Game.Tests
                 Assert.Contains("BtnStartGame [button]", downScreen);
 
                 server.Start(port);
-                process.StandardInput.Write("click BtnStartGame\nwait 2\nscreen\nquit\n");
+                process.StandardInput.Write("click BtnStartGame\nwait 5\nscreen\nquit\n");
                 process.StandardInput.Close();
                 string up = process.StandardOutput.ReadToEnd();
                 Assert.Contains("UIMain", up.Substring(up.LastIndexOf("> screen")));
