@@ -273,6 +273,11 @@ namespace Game.Tests
             FigureManager.Instance.useItemDate.useItemDateList[0].mLevel = Setting.MoneyLevel;
             TestGame.SteadyIncome();
             var balloon = TestGame.Page<Balloon>();
+            // A balloon still flying from before this set-up, with its older amount, goes first.
+            for (int i = 0; i < 60 && (balloon.qiQiuBtn.gameObject.activeSelf || balloon.qiQiuVideoBtn.gameObject.activeSelf); i++)
+            {
+                TestGame.Frames(30);
+            }
             var log = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(log);
