@@ -108,6 +108,7 @@ namespace Velrafen
             Server.AddRedPacketProgressResponse response = await Server.ServerManager.StartAddRedPacketProgress(ticket, progress);
             RedPacketInfo.red_packet_tickets = response.red_packet_tickets;
             RedPacketInfo.current_progress = response.current_progress;
+            RedPacketInfo.sku_id = response.sku_id;
         }
     }
 }

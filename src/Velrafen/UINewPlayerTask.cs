@@ -204,6 +204,7 @@ namespace Velrafen
                     break;
                 case Data.NewplayerTaskType.UseRedPacketBox:
                     Singleton.CSharpSingleton<Figure.PopupManager>.Instance.OpenRed(0);
+                    Peach.PublishEvent("event_use_red_packet_box");
                     break;
             }
             // The page closes after every goto, including the one that only shows a toast.

@@ -163,6 +163,7 @@ namespace Velrafen
 
                 case TaskType.UseRedPacketBox:
                     PopupManager.Instance.OpenRed(0);
+                    Peach.PublishEvent("event_use_red_packet_box");
                     break;
                     
                 case TaskType.GetFansGift:

@@ -66,7 +66,9 @@ namespace Game.Tests
         {
             UIMain page = SetUp("1000000");
             string deviceId = Utility.GetDeviceId();
-            TestGame.Server.EditUser(deviceId, user => { user.Progress = 0; user.CurrentSku = 1; });
+            int full = GameServerStandIn.GameServer.RedPacketAmounts[0] * 50;
+            TestGame.Server.EditUser(deviceId, user => { user.Progress = full - 1; user.CurrentSku = 1; });
+            PlayerDataManager.Instance.RedPacketInfo.sku_id = 1;
             int tickets = TestGame.Server.FindUser(deviceId).Tickets;
             int freeMoney = PlayerDataManager.Instance.gameSetting.FreeMoney;
             BigInteger price = BigInteger.Parse(RoleInfoManager.Instance.GetCurRoleInfo().Expend);
@@ -79,7 +81,9 @@ namespace Game.Tests
             Assert.Equal("12万", page.txtFanCount.text);
             Assert.Equal(FigureManager.Instance.ToMoneyShowStr(BigInteger.Parse(role.Expend)), page.txtPrice.text);
             Assert.Equal(FigureManager.Instance.ToMoneyShowStr(BigInteger.Parse(role.Revenue)) + "/秒", page.txtIncome.text);
-            TestGame.RunUntil(() => TestGame.Server.FindUser(deviceId).Progress == freeMoney);
+            // The purchase fills the first red packet, and the game goes on to the second with the server.
+            TestGame.RunUntil(() => PlayerDataManager.Instance.RedPacketInfo.sku_id == 2);
+            Assert.Equal(freeMoney - 1, PlayerDataManager.Instance.RedPacketInfo.current_progress);
             Assert.Equal(tickets + freeMoney, TestGame.Server.FindUser(deviceId).Tickets);
         }
 

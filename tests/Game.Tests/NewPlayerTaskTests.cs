@@ -25,14 +25,24 @@ namespace Game.Tests
             NewPlayerTaskData.Progress.Value = 195;
             try
             {
+                Func<UINewPlayerTaskElementItem> open = () =>
+                {
+                    Host.Click("btnGift/RootGo/BtnEntry");
+                    TestGame.RunUntil(() => TestGame.Page<UINewPlayerTask>() != null);
+                    Host.Click("DayItems0/BtnSelect");
+                    return TestGame.Page<UINewPlayerTask>().Elementitems.First(item => item.gameObject.activeSelf && item.TxtDesc.text == "开启1次红包宝箱");
+                };
+                // The row's go button opens the box, which counts as the main page's box button does.
+                open().BtnGoto.onClick.Invoke();
+                Assert.Equal(1, task.finishedCount);
+                TestGame.RunUntil(() => TestGame.Page<RedPack>() != null);
+                TestGame.Page<RedPack>().Close();
+                task.finishedCount = 0;
                 Host.Click("btnBox");
                 Assert.Equal(1, task.finishedCount);
 
-                Host.Click("btnGift/RootGo/BtnEntry");
-                TestGame.RunUntil(() => TestGame.Page<UINewPlayerTask>() != null);
+                var row = open();
                 var page = TestGame.Page<UINewPlayerTask>();
-                Host.Click("DayItems0/BtnSelect");
-                var row = page.Elementitems.First(item => item.gameObject.activeSelf && item.TxtDesc.text == "开启1次红包宝箱");
                 RewardVideoData.LastRvTime.Value = 0;
                 row.BtnGetAward.onClick.Invoke();
                 TestGame.RunUntil(() => task.hasGetAward);
@@ -54,7 +64,10 @@ namespace Game.Tests
             finally
             {
                 TestGame.Page<UINewPlayerTask>()?.Close();
-                TestGame.Page<RedPack>()?.Close();
+                while (TestGame.Page<RedPack>() != null)
+                {
+                    TestGame.Page<RedPack>().Close();
+                }
                 TestGame.Frames(1);
             }
         }

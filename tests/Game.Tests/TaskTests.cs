@@ -112,6 +112,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BoxOpenedFromTheTaskPageCountsForTheBoxTask()
+        {
+            Start();
+            var task = Task(TaskSystem.Instance.TaskData.DailyTaskInfos, TaskType.UseRedPacketBox);
+            task.finishedCount = 0;
+            task.hasGetAward = false;
+            try
+            {
+                OpenRow("开启2次红包宝箱").BtnGoto.onClick.Invoke();
+                TestGame.RunUntil(() => TestGame.Page<RedPack>() != null);
+                Assert.Equal(1, task.finishedCount);
+            }
+            finally
+            {
+                CloseTaskPages();
+            }
+        }
+
+        [Fact]
         public void ClaimedAchievementMovesToTheNextStepOfItsChainAndTheLastStepStaysClaimed()
         {
             Start();
