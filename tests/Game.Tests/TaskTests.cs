@@ -155,9 +155,11 @@ namespace Game.Tests
 
                 chain.taskId = 202;
                 chain.targetCount = chain.finishedCount = 50;
+                tickets = Tickets;
                 TaskSystem.Instance.GetAward(202, TaskTabType.Achievement);
                 Assert.Equal(202, chain.taskId);
                 Assert.True(chain.hasGetAward);
+                TestGame.RunUntil(() => Tickets == tickets + 1500);
             }
             finally
             {
