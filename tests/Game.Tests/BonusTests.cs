@@ -89,15 +89,13 @@ namespace Game.Tests
         [Fact]
         public void WithoutAVideoUnlockingTheLastStreamerTakesNoQualification()
         {
-            string dataDir = TestGame.NewDataDir();
+            string dataDir = TestGame.NewDataDir(true);
             string deviceId = Guid.NewGuid().ToString("N");
             File.WriteAllText(Path.Combine(dataDir, "device_id.txt"), deviceId);
-            File.WriteAllText(Path.Combine(dataDir, "GuideData.json"),
-                "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
             var all = Enumerable.Range(1, 10).Select(i => $"{{\"mId\":{100000 + i * 10},\"mLevel\":1,\"mUnclk\":{(i > 1 ? "true" : "false")}}}");
             TestGame.Server.EditUser(deviceId + "nasa18", u => u.Data = $"{{\"useItemDateServerList\":[{string.Join(",", all)}],\"useItemLevel\":[]}}");
 
-            TestGame.RunPlayer(dataDir, "wait 2;click agreeButton;click BtnStartGame;wait 3;click btnStarList;wait 1;click unlockBtn;wait 2");
+            TestGame.RunPlayer(dataDir, TestGame.StartCommands + "click btnStarList;wait 1;click unlockBtn;wait 2");
 
             var user = TestGame.Server.FindUser(deviceId + "nasa18");
             Assert.Contains("{\"mId\":100010,\"mLevel\":1,\"mUnclk\":true}", user.Data);

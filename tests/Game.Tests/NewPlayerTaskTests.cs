@@ -77,9 +77,7 @@ namespace Game.Tests
         /// </summary>
         static string NewPlayer(int daysAgo, int loginDay)
         {
-            string dir = TestGame.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "GuideData.json"),
-                "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
+            string dir = TestGame.NewDataDir(true);
             string id = Guid.NewGuid().ToString("N");
             File.WriteAllText(Path.Combine(dir, "device_id.txt"), id);
             // ObtaBex.Utility.GetDeviceId off Android.
@@ -91,12 +89,10 @@ namespace Game.Tests
             return dir;
         }
 
-        const string Start = "wait 2;click agreeButton;click BtnStartGame;wait 3;";
-
         [Fact]
         public void SecondLoginDayUnlocksDayTwoAndDayOneShowsOnlyItsOwnTasks()
         {
-            string output = TestGame.RunPlayer(NewPlayer(1, 2), Start + "click btnGift/RootGo/BtnEntry;wait 1;screen;"
+            string output = TestGame.RunPlayer(NewPlayer(1, 2), TestGame.StartCommands + "click btnGift/RootGo/BtnEntry;wait 1;screen;"
                 + "click DayItems2/BtnSelect;screen;click DayItems0/BtnSelect;screen");
             string[] screens = output.Split("> screen");
 
@@ -116,7 +112,7 @@ namespace Game.Tests
         public void EntryIsGoneOnceTheNinthDayIsOver()
         {
             string dir = NewPlayer(9, 10);
-            string output = TestGame.RunPlayer(dir, Start + "screen");
+            string output = TestGame.RunPlayer(dir, TestGame.StartCommands + "screen");
             string screen = output.Split("> screen")[1];
             Assert.Contains("打赏礼物", screen);
             Assert.DoesNotContain("新手任务", screen);

@@ -37,7 +37,7 @@ namespace Game.Tests
             string deviceId = Utility.GetDeviceId().Replace(SystemInfo.deviceUniqueIdentifier, raw);
             TestGame.Server.EditUser(deviceId, u => u.Tickets = 4321);
 
-            string output = TestGame.RunPlayer(dir, "wait 2;click agreeButton;click BtnStartGame;wait 3;screen");
+            string output = TestGame.RunPlayer(dir, TestGame.StartCommands + "screen");
 
             int uid = TestGame.Server.FindUser(deviceId).Uid;
             Assert.Contains($"LogEvent cus_loading_success {uid}_", output);

@@ -207,9 +207,7 @@ namespace Game.Tests
         [Fact]
         public void DailyProgressStaysForTheSameDayAndResetsOnANewServerDayWhileAchievementsStay()
         {
-            string dir = TestGame.NewDataDir();
-            File.WriteAllText(Path.Combine(dir, "GuideData.json"),
-                "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
+            string dir = TestGame.NewDataDir(true);
             // One fan bought earlier today.
             File.WriteAllText(Path.Combine(dir, "TaskData.json"), new JObject
             {
@@ -217,10 +215,9 @@ namespace Game.Tests
                 ["_achievementTaskInfos"] = new JArray(new JObject { ["taskId"] = 100, ["taskType"] = 1, ["finishedCount"] = 1, ["targetCount"] = 10 }),
                 ["_lastUpdateTime"] = (int)new DateTimeOffset(TestGame.Server.Now).ToUnixTimeSeconds(),
             }.ToString());
-            const string start = "wait 2;click agreeButton;click BtnStartGame;wait 3;";
             Func<JObject> saved = () => JObject.Parse(File.ReadAllText(Path.Combine(dir, "TaskData.json")));
 
-            TestGame.RunPlayer(dir, start + "click btnBuyFan;wait 1");
+            TestGame.RunPlayer(dir, TestGame.StartCommands + "click btnBuyFan;wait 1");
             Assert.Equal(2, (int)saved()["_dailyTaskInfos"][0]["finishedCount"]);
             Assert.Equal(2, (int)saved()["_achievementTaskInfos"][0]["finishedCount"]);
 
@@ -228,7 +225,7 @@ namespace Game.Tests
             string output;
             try
             {
-                output = TestGame.RunPlayer(dir, start + "click btnTask/BtnEntry;wait 1;screen");
+                output = TestGame.RunPlayer(dir, TestGame.StartCommands + "click btnTask/BtnEntry;wait 1;screen");
             }
             finally
             {

@@ -21,7 +21,12 @@ namespace Game.Tests
     public static class TestGame
     {
         public static readonly GameServer Server = new GameServer();
-        public static readonly string DataDir = NewDataDir();
+        public static readonly string DataDir = NewDataDir(true);
+
+        /// <summary>
+        /// The Player's commands that go through the privacy popup and the loading page to the main page.
+        /// </summary>
+        public const string StartCommands = "wait 2;click agreeButton;click BtnStartGame;wait 3;";
         static bool _started;
 
         static TestGame()
@@ -31,17 +36,26 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         }
 
-        public static string NewDataDir()
+        /// <summary>
+        /// A new save folder; with guideDone the tutorial is saved as done, so that it does not
+        /// cover the pages.
+        /// </summary>
+        public static string NewDataDir(bool guideDone = false)
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            if (guideDone)
+            {
+                File.WriteAllText(Path.Combine(dir, "GuideData.json"),
+                    "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
+            }
             return dir;
         }
 
         /// <summary>
         /// The main page of the in-process game: the first call plays through the privacy popup
-        /// and the loading page. The tutorial is saved as done, so that it does not cover the
-        /// pages (GuideTests walk it in a Player of their own).
+        /// and the loading page. Its save folder has the tutorial done (GuideTests walk it in a
+        /// Player of their own).
         /// </summary>
         public static UIMain MainPage()
         {
@@ -51,8 +65,6 @@ namespace Game.Tests
             if (!_started)
             {
                 _started = true;
-                File.WriteAllText(Path.Combine(DataDir, "GuideData.json"),
-                    "{\"_step\":4,\"_fanGuide\":true,\"_switchGuide\":true,\"_promotionGuide\":true}");
                 Host.Start();
                 RunUntil(() => Page<UILoading>() != null);
                 Host.Click("agreeButton");
