@@ -75,8 +75,8 @@ public class UIParticleEffect : MonoBehaviour
 
 
     /// <summary>
-    /// Playing is tracked only by _ani, which nothing here assigns, so this stays false and the
-    /// guard in BoombToCollectCurrency never blocks.
+    /// Playing is tracked by _ani, the running collect coroutine, so BoombToCollectCurrency ignores
+    /// a call while a run is in flight.
     /// </summary>
     public bool IsPlaying { get { return _ani != null; } }
 
@@ -124,7 +124,8 @@ public class UIParticleEffect : MonoBehaviour
 
     private void OnDisable()
     {
-
+        // Deactivating stops the coroutines, so the run is over.
+        _ani = null;
     }
 
     private void OnDestroy()
@@ -164,7 +165,7 @@ public class UIParticleEffect : MonoBehaviour
         // Clamp only sets the wait time; every preloaded icon flies whatever the award count.
         _coinCount = Mathf.Clamp(Count, MinIcon, MaxIcon);
         // No effect starts when ResPath is empty.
-        StartCoroutine(_BoombToCollectCurrency(_coinCount, EndPos));
+        _ani = StartCoroutine(_BoombToCollectCurrency(_coinCount, EndPos));
     }
     public void StopAni()
     {
@@ -175,13 +176,14 @@ public class UIParticleEffect : MonoBehaviour
         }
         StopAllCoroutines();
         _ani = null;
-        DestroyImmediate(_parentOfCurrency.gameObject);
+        if (_parentOfCurrency != null)
+            DestroyImmediate(_parentOfCurrency.gameObject);
     }
 
 
 
     /// <summary>
-    /// The callback runs after the longest planned flight time, not after each icon has landed.
+    /// The callback runs after the longest possible flight time, once every icon has landed.
     /// </summary>
     IEnumerator _BoombToCollectCurrency(int count, Vector3 to)
     {
@@ -241,9 +243,8 @@ public class UIParticleEffect : MonoBehaviour
             // the first icon to near the right for the last.
             StartCoroutine(FlyCoin(currencyObj[i], fromPos[i], to, TimeToCollect, (float)i / (float)currencyObj.Count));
         }
-        // Each coin adds a random delay of up to 0.7 seconds, so some may still be in flight when
-        // this wait ends.
-        yield return new WaitForSeconds(_coinCount * CoinFlyInteral + TimeToCollect);
+        // Each coin adds a random delay of up to 0.7 seconds, so the wait covers it too.
+        yield return new WaitForSeconds(_coinCount * CoinFlyInteral + TimeToCollect + 0.7f);
     }
 
     IEnumerator FlyCoin(Transform obj, Vector3 from, Vector3 to, float timeTotal, float step)
@@ -317,25 +318,25 @@ public class UIParticleEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// IsWord true uses the passed points and moves every icon to the start; false reads both
-    /// points from the set RectTransforms.
+    /// IsWord true uses the passed points; false reads both points from the set RectTransforms.
+    /// Either way every icon is moved to the start.
     /// </summary>
     public void SetPos(Vector3 startPos, Vector3 endPos, bool IsWord = true)
     {
         if (IsWord)
         {
             StartPos = new Vector3(startPos.x, startPos.y, 0);
-            for (int i = 0; i < _currencyObj.Count; i++)
-            {
-                _currencyObj[i].position = StartPos;
-
-            }
             EndPos = endPos;
         }
         else
         {
             StartPos = StartRect.position;
             EndPos = TargetRect.position;
+        }
+        for (int i = 0; i < _currencyObj.Count; i++)
+        {
+            _currencyObj[i].position = StartPos;
+
         }
 
 

@@ -404,10 +404,10 @@ namespace Figure
                     if (itemLevel != null)
                     {
                         int lastnum = itemLevel.videoList.Count;
-                        PromotionEntry promotionEntry = promotion.GetPromotionEntry(itemLevel.mID, lastnum);
-                        // A promotion is offered once the level reaches the current promotion
-                        // entry's level and fewer than PromotCount promotions are done.
-                        if (useItemDate.useItemDateList[i].mLevel >= promotionEntry.Level && lastnum < promotion.PromotCount(itemLevel.mID))
+                        PromotionEntry promotionEntry = promotion.GetPromotionEntry(itemLevel.mID, lastnum + 1);
+                        // A promotion is offered while fewer than PromotCount promotions are done,
+                        // once the level reaches the next promotion entry's level.
+                        if (lastnum < promotion.PromotCount(itemLevel.mID) && useItemDate.useItemDateList[i].mLevel >= promotionEntry.Level)
                         {
                             ItemType = 2;
                             ShowItem = useItemDate.useItemDateList[i];

@@ -156,12 +156,13 @@ namespace Figure
         }
 
         /// <summary>
-        /// Turns EndPos, which is centre-relative in a 1280-high by 720-wide reference, into a 0 to
-        /// 1 pivot. Adding half the size first moves the origin to the bottom-left corner.
+        /// Turns EndPos, which is centre-relative in a 720-wide reference (the height follows the
+        /// screen's aspect), into a 0 to 1 pivot. Adding half the size first moves the origin to the
+        /// bottom-left corner.
         /// </summary>
         public Vector2 SetPivot()
         {
-           float fw =  Screen.width * 1280f / Screen.height;
+           float fw =  720f;
             float x = EndPos.x + fw / 2;
             float fh = Screen.height * 720f / Screen.width;
             float y = EndPos.y + fh / 2;

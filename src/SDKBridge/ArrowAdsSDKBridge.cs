@@ -127,9 +127,8 @@ namespace SDKBridge
                 }
             }
 
-            // If no settings were ever stored for this placement, settings is still null here and
-            // this throws.
-            var rect = settings.nativeRect;
+            // If no settings were ever stored for this placement, the default (empty) rectangle is used.
+            var rect = (settings ?? new AdSettings()).nativeRect;
             m_AdsController.loadNativeAd(placement, string.Empty, rect.left, rect.right, rect.top, rect.bottom);
         }
         protected override bool IsNativeReady(string placement)

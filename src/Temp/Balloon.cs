@@ -149,7 +149,7 @@ namespace Temp
                 string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), (PlayerDataManager.Instance.gameSetting.RVMoneyNum * PlayerDataManager.Instance.gameSetting.FreeMoneyTime).ToString(), true).ToString();
                 FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin.ToString(), false);
                 Peach.PublishEvent("event_get_free_money");
-                PopupManager.Instance.StartFlay(qiQiuBtn.transform.position, FlyType.money);
+                PopupManager.Instance.StartFlay(qiQiuVideoBtn.transform.position, FlyType.money);
                 qiQiuVideoBtn.transform.gameObject.SetActive(false);
                 EventUtility.LogEvent("cus_rvhongbao_click");
                 EventUtility.LogEvent("cus_ad_view_rv_nocoin");

@@ -41,12 +41,14 @@ namespace Velrafen
         async void OnClickEntry()
         {
             var bonusSystem = BonusSystem.Instance;
-            // If there is no info yet, it is fetched before the page opens. The page still opens
+            // If there is no info yet, it is fetched before the page opens. The page does not open
             // if that fetch returns nothing.
             if (bonusSystem.BonusInfo == null)
             {
                 UIToastPopup.Show("数据获取中...");
                  await bonusSystem.GetInfo();
+                 if (bonusSystem.BonusInfo == null)
+                     return;
             }
             Velrafen.EventUtility.LogEvent("cus_meirifenhong_click");
             Velrafen.EventUtility.LogEvent("cus_fenghong_click");

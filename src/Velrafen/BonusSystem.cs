@@ -60,8 +60,9 @@ namespace Velrafen
         {
             BonusInfoResponse bonusInfo = await ServerManager.GetBonusInfo();
             _bonusInfo = bonusInfo;
-            // Dictionary.Add throws if this page is already cached. ClearCache empties the cache.
-            _playerInfoDict.Add(_bonusInfo.today_qualification.current_page, _bonusInfo.today_qualification);
+            // Nothing is cached when no info came; a page already cached is replaced.
+            if (_bonusInfo != null)
+                _playerInfoDict[_bonusInfo.today_qualification.current_page] = _bonusInfo.today_qualification;
         }
 
         public async UniTask<BonusTodayQualification> GetBonusTodayQualification(int page)
@@ -75,7 +76,7 @@ namespace Velrafen
             BonusTodayQualification item = await ServerManager.GetBonusTodayQualification(page);
             if(item != null)
             {
-                _playerInfoDict.Add(item.current_page, item);
+                _playerInfoDict[item.current_page] = item;
                 _bonusInfo.today_qualification.total_page = item.total_page;
             }
             return item;
@@ -83,8 +84,8 @@ namespace Velrafen
 
         public async void BonusGetQualification()
         {
-            await ServerManager.BonusGetQualification();
             _bonusInfo.has_get_qualification = 1;
+            await ServerManager.BonusGetQualification();
         }
         public async UniTask<BounsWithdrawErrorCode> BounsWithdraw()
         {

@@ -46,11 +46,12 @@ namespace Velrafen
                 // Progress is capped at 100 so the text and fill never go past full.
                 FanRewardManager.Instance._giftProgress[_index] = 100;
                 _lock = true;
-                 OpenBox();
             }
             txtProgress.text = FanRewardManager.Instance._giftProgress[_index] + "%";
             // Progress is a float, so dividing by 100 gives a 0 to 1 fill, e.g. 35 gives 0.35.
             imgProgress.fillAmount = FanRewardManager.Instance._giftProgress[_index] / 100;
+            if (_lock)
+                 OpenBox();
         }
         
         private void OnClickButton()

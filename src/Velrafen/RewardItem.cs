@@ -38,11 +38,11 @@ namespace Velrafen
                 _timer -= 1;
                 _curCount += 1;
                 anim.Play();
+                txtCount.text = "X" + _curCount;
                 if (_curCount >= _maxCount)
                 {
                     Hide();
                 }
-                txtCount.text = "X" + _curCount;
             }
         }
 

@@ -18,10 +18,11 @@ namespace Velrafen
        /// Shifts screen coordinates so the screen centre is the origin; the offset is read once, so
        /// later resolution changes are not picked up.
        /// </summary>
-       private Vector3 _offset = new Vector3(Screen.width * -0.5f , Screen.height* -0.5f ,0);
+       private Vector3 _offset;
         
         private void Awake()
         {
+            _offset = new Vector3(Screen.width * -0.5f , Screen.height* -0.5f ,0);
             btnRole.AddButtonClick(OnRoleClick, this);
         }
 

@@ -137,14 +137,16 @@ namespace Velrafen
 
             starGiftEntity.starId = roleEntry.ID;
             List<StarGiftElement> giftList = starGiftEntity.elements;
-            // Starts from the current slot count so only days not yet added get entries; reruns
+            // Goes through every day up to loginDay and adds only the gifts not yet there, so reruns
             // add nothing twice.
-            for (int i = giftList.Count; i < loginDay; i++)
+            for (int i = 0; i < loginDay; i++)
             {
                 int curIndex = i + 1;
                 IEnumerable<GiftEntry> gifts = Peach.GetCfg<Gift>().GetGiftEntryByDay(curIndex);
                 foreach (GiftEntry giftEntry in gifts)
                 {
+                    if (starGiftEntity.GetElement(giftEntry.ID) != null)
+                        continue;
                     StarGiftElement starGift = new StarGiftElement()
                     {
                         id = giftEntry.ID,

@@ -126,8 +126,10 @@ namespace Velrafen
             loadingGo.SetActive(true);
             loadedGo.SetActive(false);
             // The loading view stays up until the request returns; rapid page clicks can start
-            // several requests that finish in any order.
+            // several requests that finish in any order, and only the current page's is shown.
             var playerInfos = (await BonusSystem.Instance.GetBonusTodayQualification(page)).items;
+            if (page != _curPage)
+                return;
             loadingGo.SetActive(false);
             loadedGo.SetActive(true);
 

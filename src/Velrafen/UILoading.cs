@@ -23,6 +23,7 @@ namespace Velrafen
 
         private bool _isClickStartGame;
         private bool _isLoading;
+        private bool _isLogin;
 
         private float _progress;
 
@@ -90,8 +91,10 @@ namespace Velrafen
             {
                 LoadMainScene();
             }
-            else
+            else if (!_isLogin)
             {
+                // A login still under way loads the scene itself when it ends.
+                _isLogin = true;
                 try
                 {
                     await ServerManager.Initialize();
@@ -104,6 +107,7 @@ namespace Velrafen
                 {
                     LoadMainScene();
                 }
+                _isLogin = false;
             }
         }
 

@@ -668,6 +668,8 @@ namespace Velrafen
             //翻页模型
             for (int i = 0; i < roleList.Length; i++)
             {
+                if (roleList[i] == null)
+                    continue;
                 roleList[i].SetActive(false);
             }
 

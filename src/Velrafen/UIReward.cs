@@ -22,6 +22,7 @@ namespace Velrafen
         private Game.Cfg.Gift _gift;
         private Game.Cfg.GiftEntry _curGift;
         private int _head;
+        private bool _isMoving;
 
         private void Awake()
         {
@@ -102,10 +103,16 @@ namespace Velrafen
 
         /// <summary>
         /// Scrolls every slot from _head up to just before _tail up by 130 units, then slides the
-        /// new gift into _tail from the left.
+        /// new gift into _tail from the left. A gift that comes while another is moving in waits
+        /// for it to end.
         /// </summary>
         private async void UpdateBattageAsync()
         {
+            Game.Cfg.GiftEntry curGift = _curGift;
+            while (_isMoving)
+                await Delay(0.1f);
+            _isMoving = true;
+            _curGift = curGift;
             #region 上移
             int canvas = _head;
             while (canvas != _tail)
@@ -130,6 +137,7 @@ namespace Velrafen
             _head %= _rewardItems.Length;
             _tail++;
             _tail %= _rewardItems.Length;
+            _isMoving = false;
         }
     }
 }

@@ -74,8 +74,8 @@ namespace Velrafen
             }
 
             UIToastPopup popup = await Peach.OpenPageAsync<UIToastPopup>(PREFAB_PATH, message);
-            // The page closes after a fixed 1000 ms, independent of the tween timing.
-            await UniTask.Delay(1000);
+            // The page closes when the three tween steps (rise, hold, fade out) are over.
+            await UniTask.Delay((int)(tween_duration * 3 * 1000));
 
             popup.Close();
         }

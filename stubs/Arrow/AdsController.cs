@@ -16,6 +16,11 @@ namespace Arrow
         /// </summary>
         public static bool Fill = true;
 
+        /// <summary>
+        /// Whether a ready full-screen ad plays. Off (tests): showing it fails with an ERROR message.
+        /// </summary>
+        public static bool Plays = true;
+
         private const int ErrorNoFill = 3;
         private const int ErrorNotReady = 4;
 
@@ -129,9 +134,9 @@ namespace Arrow
         /// </summary>
         private void PlayThrough(AdType type, string placement)
         {
-            if (!IsReady(type, placement))
+            if (!IsReady(type, placement) || !Plays)
             {
-                Send(AdAction.ERROR, type, placement, "", ErrorNotReady, "ad not ready");
+                Send(AdAction.ERROR, type, placement, "", ErrorNotReady, Plays ? "ad not ready" : "ad failed to play");
                 return;
             }
             _ready.Remove((type, placement));

@@ -65,7 +65,7 @@ namespace Game.Tests
         static string Toast()
         {
             string text = TestGame.Page<UIToastPopup>()?.TxtMessage.text;
-            TestGame.Frames(31);
+            TestGame.Frames(46);
             return text;
         }
 
@@ -119,6 +119,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVideoThatFailsToPlayGivesFalse()
+        {
+            TestGame.MainPage();
+            AllowVideo();
+            AdsController.Plays = false;
+            try
+            {
+                Assert.False(ShowAd(AdsManager.AD_UNIFIEDRV));
+            }
+            finally
+            {
+                AdsController.Plays = true;
+            }
+        }
+
+        [Fact]
         public void NativeAdShowsWithTheSupportPopupAndGoesWhenItCloses()
         {
             TestGame.MainPage();
@@ -132,6 +148,10 @@ namespace Game.Tests
 
             Assert.Contains(BridgeAdState.Shown, shown);
             Assert.Contains(BridgeAdState.Closed, gone);
+
+            // A native load through the bridge, with no settings ever given, uses an empty rectangle.
+            var loaded = States(AdsManager.AD_NATIVE, BridgeAdType.Native, () => SdkBridgeManager.Instance.LoadAd(AdsManager.AD_NATIVE, BridgeAdType.Native));
+            Assert.Contains(BridgeAdState.Ready, loaded);
         }
 
         [Fact]

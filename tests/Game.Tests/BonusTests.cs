@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Figure;
 using GameServerStandIn;
@@ -101,6 +103,33 @@ namespace Game.Tests
             Assert.Contains("{\"mId\":100010,\"mLevel\":1,\"mUnclk\":true}", user.Data);
             Assert.Equal(0, user.RvCount);
             Assert.Null(user.QualificationDay);
+        }
+
+        [Fact]
+        public void WithoutBonusInfoTheEntryOpensThePageOnlyOnceTheInfoCame()
+        {
+            Start();
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", $"http://127.0.0.1:{port}/");
+            try
+            {
+                var info = BonusSystem.Instance.GetInfo().GetAwaiter();
+                TestGame.RunUntil(() => info.IsCompleted);
+                info.GetResult();
+                Host.Click("BonusEntry/BtnEntry");
+                TestGame.RunUntil(() => TestGame.Toast("数据获取中..."));
+                Host.Wait(1);
+                Assert.Null(TestGame.Page<UIBonus>());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+            }
+            Close(OpenBonus());
         }
 
         [Fact]

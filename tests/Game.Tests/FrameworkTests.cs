@@ -8,7 +8,7 @@ namespace Game.Tests
     public class FrameworkTests
     {
         [Fact]
-        public void ToastPageOpensWithItsMessageAndClosesItselfAfterASecond()
+        public void ToastPageOpensWithItsMessageAndClosesItselfWhenItsFadeOutEnds()
         {
             TestGame.MainPage();
             // A frame first puts the game's frame loop behind awaits started from this thread.
@@ -23,7 +23,8 @@ namespace Game.Tests
             Assert.Equal("已保存", page.TxtMessage.text);
             Assert.Same(page, PageManager.Instance.FindPage("Common/Prefabs/UIToastPopup"));
 
-            TestGame.Frames(25);
+            // Rise, hold and fade out take 0.5 s each.
+            TestGame.Frames(40);
             Assert.False(page.IsClosed);
             TestGame.Frames(6);
             Assert.True(page.IsClosed);

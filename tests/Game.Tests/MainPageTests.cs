@@ -172,7 +172,7 @@ namespace Game.Tests
             Assert.True(page.btnDouble.interactable);
             Assert.Equal(Income, NextTick());
             // The toast that tells of the failure closes itself.
-            TestGame.Frames(40);
+            TestGame.Frames(46);
         }
 
         [Fact]
@@ -188,11 +188,34 @@ namespace Game.Tests
             StarGiftSystem.Instance.GiveStarGift(1001);
             Assert.Equal(2 * revenue, BigInteger.Parse(RoleInfoManager.Instance.GetCurRoleInfo().Revenue));
             Assert.True(buffItem.gameObject.activeSelf);
-            Assert.Contains(ring, item => item.txtReward.text == "送出荧光棒");
+            RewardItem shown = System.Array.Find(ring, item => item.txtReward.text == "送出荧光棒");
+            Assert.NotNull(shown);
 
             TestGame.Frames(62 * 30);
             Assert.Equal(revenue, BigInteger.Parse(RoleInfoManager.Instance.GetCurRoleInfo().Revenue));
             Assert.False(buffItem.gameObject.activeSelf);
+            // Its row of the ring has counted to the end and is blank.
+            Assert.Equal("", shown.txtCount.text);
+        }
+
+        [Fact]
+        public void TwoStarGiftsInARowEachTakeARowOfTheRing()
+        {
+            UIMain page = SetUp("0");
+            // The ring has been filled at its start.
+            TestGame.Frames(1);
+            RewardItem[] ring = page.transform.Find("UIReward").GetComponent<UIReward>()._rewardItems;
+            foreach (RewardItem item in ring)
+            {
+                item.Hide();
+            }
+
+            Peach.PublishEvent("event_give_star_award", 1001, false);
+            Peach.PublishEvent("event_give_star_award", 1002, false);
+            TestGame.Frames(90);
+            Assert.Contains(ring, item => item.txtReward.text == "送出荧光棒");
+            Assert.Contains(ring, item => item.txtReward.text == "送出小心心");
+            TestGame.SteadyIncome();
         }
     }
 }

@@ -266,6 +266,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFlyingEffectTakesNoSecondRunUntilItsIconsLand()
+        {
+            SetStar(10);
+            UIParticleEffect effect = TestGame.Page<Balloon>().uiParticleMove;
+            Until(() => !effect.IsPlaying);
+            PopupManager.Instance.StartFlay(UnityEngine.Vector3.zero, FlyType.money);
+            Assert.True(effect.IsPlaying);
+            TestGame.Frames(45);
+            Assert.False(effect.IsPlaying);
+        }
+
+        [Fact]
         public void BalloonsFlyOnTheirTimerAndPayFreeMoneyTimeOrTimesRVMoneyNumByVideo()
         {
             TestGame.MainPage();

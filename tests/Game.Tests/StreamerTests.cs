@@ -158,6 +158,14 @@ namespace Game.Tests
             Assert.Equal(BigInteger.Parse(roles.getRolesEntry(100010, 1).Revenue) * multiplier * 2, BigInteger.Parse(first.mAddGoid));
             CloseOthers();
 
+            // The tip offers the next promotion at the second promotion's level, not at the first's.
+            var promotion = Peach.GetCfg<Game.Cfg.Promotion>();
+            first.mLevel = promotion.GetPromotionEntry(100010, 1).Level;
+            Assert.False(FigureManager.Instance.IsShowTip() && FigureManager.Instance.ItemType == 2 && FigureManager.Instance.ShowItem == first);
+            first.mLevel = promotion.GetPromotionEntry(100010, 2).Level;
+            Assert.True(FigureManager.Instance.IsShowTip() && FigureManager.Instance.ItemType == 2 && FigureManager.Instance.ShowItem == first);
+            first.mLevel = 1;
+
             // The push has reached the server; the local save is gone; the streamers are rebuilt
             // from the server data that login hands over.
             // Pushes still on their way land first, so that the last one is the newest.

@@ -41,13 +41,16 @@ namespace Bramero.Sdk
 
         public void FacebookLogin(Action<FbLoginResult> onMessageCallBack)
         {
-            SupportHelper.messageCallDelegate += o =>
+            Action<MessageCallBackSession> handler = null;
+            handler = o =>
             {
                 if (o is FbLoginResult)
                 {
+                    SupportHelper.messageCallDelegate -= handler;
                     onMessageCallBack((FbLoginResult)o);
                 }
             };
+            SupportHelper.messageCallDelegate += handler;
             sdkManager.Call("facebookLogin");
         }
 

@@ -111,8 +111,8 @@ namespace Velrafen.Ads
         }
 
         /// <summary>
-        /// Every listed state counts as success, including Closed. Any other state leaves
-        /// _adRewardResult as it was, so ShowAd keeps waiting until one of these arrives.
+        /// Every listed state counts as success, including Closed, and Error as failure. Any other
+        /// state leaves _adRewardResult as it was, so ShowAd keeps waiting until one of these arrives.
         /// </summary>
         private void OnAdsStateChanged(AdsStateMessage adMessage)
         {
@@ -131,6 +131,9 @@ namespace Velrafen.Ads
                     break;
                 case BridgeAdState.Playended:
                     _adRewardResult = AdRewardResultType.Sucess;
+                    break;
+                case BridgeAdState.Error:
+                    _adRewardResult = AdRewardResultType.Failed;
                     break;
             }
         }
@@ -171,7 +174,7 @@ namespace Velrafen.Ads
             }
 
             // This wait has no timeout. It ends only when a state callback sets a value other than
-            // Waiting.
+            // Waiting (a success state or Error).
             await UniTask.WaitUntil(() => _adRewardResult != AdRewardResultType.Waiting);
             Debug.Log($"ShowAd结果{_adRewardResult}");
             // If more than 15 server seconds passed between the show and the result, success is
