@@ -112,7 +112,6 @@ namespace Velrafen
             while (_isMoving)
                 await Delay(0.1f);
             _isMoving = true;
-            _curGift = curGift;
             #region 上移
             int canvas = _head;
             while (canvas != _tail)
@@ -124,7 +123,7 @@ namespace Velrafen
             #endregion
             // The head item scrolls off the top, so it is hidden before the tail is refilled.
             _rewardItems[_head].SetActive(false);
-            _rewardItems[_tail].UpdateItem("粉丝A", _curGift.Name, Singleton.CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, _curGift.icon), _curGift.Time, 0);
+            _rewardItems[_tail].UpdateItem("粉丝A", curGift.Name, Singleton.CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, curGift.icon), curGift.Time, 0);
             _rewardItems[_tail].transform.localPosition = new Vector3(-500, -130, 0);
             _rewardItems[_tail].transform.DOLocalMoveX(-280, 1);
             // Waits a little longer than the one-second tweens so the head item is moved back only
