@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Figure;
 using GameServerStandIn;
@@ -109,10 +107,7 @@ namespace Game.Tests
         public void WithoutBonusInfoTheEntryOpensThePageOnlyOnceTheInfoCame()
         {
             Start();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestGame.FreePort();
             string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", $"http://127.0.0.1:{port}/");
             try

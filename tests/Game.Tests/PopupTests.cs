@@ -70,6 +70,23 @@ namespace Game.Tests
             return TestGame.Page<T>();
         }
 
+        /// <summary>
+        /// Clicks the video button while the ad networks have nothing to give.
+        /// </summary>
+        static void ClickVideoWithNoFill()
+        {
+            Arrow.AdsController.Fill = false;
+            try
+            {
+                Host.Click("videoBtn");
+                TestGame.Frames(3);
+            }
+            finally
+            {
+                Arrow.AdsController.Fill = true;
+            }
+        }
+
         static FansEntry Fans(int tier) => Peach.GetCfg<Fans>().GetFansRntry(StarId, tier);
 
         [Fact]
@@ -119,16 +136,7 @@ namespace Game.Tests
             Assert.Equal(1, money.RVswitch);
             var support = Open<Support>(() => PopupManager.Instance.OpenSupport(PopType.FanGiftBag, 7));
             BigInteger before = Money;
-            Arrow.AdsController.Fill = false;
-            try
-            {
-                Host.Click("videoBtn");
-                TestGame.Frames(3);
-            }
-            finally
-            {
-                Arrow.AdsController.Fill = true;
-            }
+            ClickVideoWithNoFill();
             AssertPaid(before, 0);
             Assert.False(support.IsClosed);
 
@@ -210,16 +218,7 @@ namespace Game.Tests
                 var redPack = Open<RedPack>(() => Host.Key("E"));
                 Assert.True(redPack.videoBtn.transform.GetChild(1).gameObject.activeSelf);
                 int before = info.red_packet_tickets;
-                Arrow.AdsController.Fill = false;
-                try
-                {
-                    Host.Click("videoBtn");
-                    TestGame.Frames(3);
-                }
-                finally
-                {
-                    Arrow.AdsController.Fill = true;
-                }
+                ClickVideoWithNoFill();
                 Assert.True(redPack.panrtRed.activeSelf);
 
                 Host.Click("videoBtn");

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using GameServerStandIn;
 using ObtaBex;
@@ -132,10 +130,7 @@ namespace Game.Tests
         [Fact]
         public void LoadingRetriesTheLoginAfterTheServerWasDown()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestGame.FreePort();
             var server = new GameServer();
             string dir = TestGame.NewDataDir();
             File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), "{\"privacy_local_key\":\"privacy_local_key\"}");
