@@ -36,7 +36,7 @@ public class Role1Info : MonoBehaviour
     /// <summary>
     /// True when the player's money meets this card's unlock cost; the cost is passed as a string.
     /// </summary>
-    private bool isUnlockGoid => FigureManager.Instance.IsMeet(PlayerDataManager.Instance.moneyData.Money, _itemData.mUnclkGoid.ToString());
+    private bool canAffordUnlock => FigureManager.Instance.IsMeet(PlayerDataManager.Instance.moneyData.Money, _itemData.mUnclkGoid.ToString());
     /// <summary>
     /// Unlocks by level only once the previous streamer (mLastId) has reached its end level; each
     /// read logs and looks that item up twice.
@@ -93,8 +93,8 @@ public class Role1Info : MonoBehaviour
             // one of the video or click button, based on affordability.
             notUnlockGame.SetActive(isUnlockLevel);
             numUnlockGame.SetActive(!isUnlockLevel);
-            videoGame.SetActive(!isUnlockGoid);
-            clickGame.SetActive(isUnlockGoid);
+            videoGame.SetActive(!canAffordUnlock);
+            clickGame.SetActive(canAffordUnlock);
         }
 
         goidText.text = FigureManager.Instance.ToMoneyShowStr(itemData.mUnclkGoid.ToString());

@@ -34,14 +34,14 @@ namespace Figure
         public void Init()
         {
             ConfigInit();
-            FristInit();
+            FirstInit();
             SetSpriteAtlas();
             Singleton.CSharpSingleton<PopupManager>.Instance.Init();
 
         }
 
-        async void TTT() {
-            HttpResult httpResult= await ServerManager.UserInfoPushRequest("");
+        async void PushEmptyUserInfo() {
+            await ServerManager.UserInfoPushRequest("");
         }
         void ConfigInit()
         {
@@ -56,7 +56,7 @@ namespace Figure
         /// Builds one performer from config row `index` at `level` and appends it, so rows must be
         /// added in config order for index lookups to line up.
         /// </summary>
-        void UseItemDateInit(int index, int level, bool isUnclk)
+        void UseItemDateInit(int index, int level, bool isUnlocked)
         {
             ItemDate itemDate = new ItemDate();
             RolesEntry rolesEntry = roles.getRolesEntry(roleEntryList[index].ID, level);
@@ -78,13 +78,13 @@ namespace Figure
             itemDate.mUnclkGoid = roleEntryList[index].Expend;
             itemDate.mLevelGoid = rolesEntry.Expend;
             itemDate.mAddGoid = rolesEntry.Revenue;
-            itemDate.mUnclk = isUnclk;
+            itemDate.mUnclk = isUnlocked;
             itemDate.mName = roleEntryList[index].Name;
             itemDate.mPath = roleEntryList[index].Body;
             useItemDate.useItemDateList.Add(itemDate);
 
         }
-        void FristInit()
+        void FirstInit()
         {
             // Load runs first so that server or local data wins. Defaults are only built when
             // nothing was loaded.
@@ -114,8 +114,7 @@ namespace Figure
         UnityEngine.U2D.SpriteAtlas playSpriteAtlas = new UnityEngine.U2D.SpriteAtlas();
         private async void SetSpriteAtlas()
         {
-            UnityEngine.U2D.SpriteAtlas spriteAtlas = await PFramework.Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>("Figure/Atlas/Atlas");
-            playSpriteAtlas = spriteAtlas;
+            playSpriteAtlas = await PFramework.Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>("Figure/Atlas/Atlas");
         }
         /// <summary>
         /// If the atlas reference is null, the reload only starts here and is not awaited, so this
@@ -136,17 +135,17 @@ namespace Figure
         /// </summary>
         public string AddMyGoid()
         {
-            string addGoid = "0";
+            string income = "0";
             for (int i = 0; i < useItemDate.useItemDateList.Count; i++)
             {
                 if (useItemDate.useItemDateList[i].mUnclk)
                 {
                     // isShow is true, so the sum is only computed and the player's money is left
                     // alone.
-                    addGoid = MoneyAdd(addGoid,  useItemDate.useItemDateList[i].mAddGoid, true).ToString();
+                    income = MoneyAdd(income,  useItemDate.useItemDateList[i].mAddGoid, true).ToString();
                 }
             }
-            return addGoid;
+            return income;
 
         }
 
@@ -200,7 +199,7 @@ namespace Figure
         void Load()
         {
 
-            // With no server data, the local save is not read here either, and FristInit then
+            // With no server data, the local save is not read here either, and FirstInit then
             // builds defaults.
             if (PlayerDataManager.Instance.UserInfo.data != "")
             {
@@ -215,7 +214,7 @@ namespace Figure
                     {
                         
                             UseItemDateInit(i, useItemDateServer.useItemDateServerList[i].mLevel, useItemDateServer.useItemDateServerList[i].mUnclk);
-                             GetGoid(useItemDate.useItemDateList[i].mId);
+                             ApplyPromotionMultiplier(useItemDate.useItemDateList[i].mId);
                         
                     }
                 }
@@ -236,27 +235,27 @@ namespace Figure
         /// 做晋升
         /// </summary>
         /// <param name="id"></param>
-        /// <param name="isVieo"></param>
-        public void TtemUpgrade(int id, bool isVieo)
+        /// <param name="isVideo"></param>
+        public void TtemUpgrade(int id, bool isVideo)
         {
             ItemLevel itemLevel;
             RolesEntry rolesEntry = roles.getRolesEntry(id, 1);
             itemLevel = itemLevellist.Find((ItemLevel temp) => { return temp.mID == id; });
             if (itemLevel != null)
             {
-                itemLevel.videoList.Add(isVieo);
+                itemLevel.videoList.Add(isVideo);
             }
             else
             {
                 itemLevel = new ItemLevel();
                 itemLevel.mID = id;
-                itemLevel.videoList.Add(isVieo);
+                itemLevel.videoList.Add(isVideo);
                 itemLevellist.Add(itemLevel);
             }
             string product = rolesEntry.Revenue;
             int num = itemLevel.videoList.Count;
             PromotionEntry promotionEntry = promotion.GetPromotionEntry(id, num);
-            product = MoneyTake(product, GetMAddGoid(id).ToString(), true).ToString();
+            product = MoneyTake(product, GetPromotionMultiplier(id).ToString(), true).ToString();
             useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mAddGoid = product;
             useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mLevelGoid = rolesEntry.Expend;
             Save();
@@ -269,17 +268,16 @@ namespace Figure
         /// uses RVreward and a normal one uses Reward. For example, a normal Reward of 2 followed
         /// by a video RVreward of 3 gives 6. A performer that was never promoted gives 1.
         /// </summary>
-        int GetMAddGoid(int id)
+        int GetPromotionMultiplier(int id)
         {
             ItemLevel itemLevel = itemLevellist.Find(Temp => Temp.mID == id);
             if (itemLevel != null)
             {
-                int lastnum = itemLevel.videoList.Count;
+                int promotionCount = itemLevel.videoList.Count;
                 int product = 1;
-                for (int i = 0; i < lastnum; i++)
+                for (int i = 0; i < promotionCount; i++)
                 {
-                    int nextNum = i + 1;
-                    PromotionEntry promotionEntry = promotion.GetPromotionEntry(id, nextNum);
+                    PromotionEntry promotionEntry = promotion.GetPromotionEntry(id, i + 1);
                     product = product * (itemLevel.videoList[i] ? promotionEntry.RVreward : promotionEntry.Reward);
                 }
                 return product;
@@ -315,12 +313,12 @@ namespace Figure
             }
             return level;
         }
-        void GetGoid(int id)
+        void ApplyPromotionMultiplier(int id)
         {
 
-            string addGoid = useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mAddGoid;
-            addGoid = MoneyTake(addGoid, GetMAddGoid(id).ToString(), true).ToString();
-            useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mAddGoid = addGoid;
+            string income = useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mAddGoid;
+            income = MoneyTake(income, GetPromotionMultiplier(id).ToString(), true).ToString();
+            useItemDate.useItemDateList.Find(Temp => Temp.mId == id).mAddGoid = income;
         }
         //解锁
         public void ItemUnlock(int id)
@@ -335,10 +333,10 @@ namespace Figure
         }
 
         //做升级
-        public void ItemAddGoid(int id, int goid)
+        public void ItemAddGoid(int id, int gold)
         {
             ItemDate itemDate = GetItemDate(id);
-            itemDate.mAddGoid = MoneyAdd(itemDate.mAddGoid, goid.ToString(), true).ToString();
+            itemDate.mAddGoid = MoneyAdd(itemDate.mAddGoid, gold.ToString(), true).ToString();
             Save();
         }
 
@@ -359,10 +357,10 @@ namespace Figure
                 PFramework.Peach.PublishEvent("event_star_level_changed", id);
                 return GetItemDate(id).mLevel;
             }
-            string goid = rolesEntry.Revenue;
+            string income = rolesEntry.Revenue;
             // New income is the config revenue for the new level times the promotion product.
-            goid = MoneyTake(goid, GetMAddGoid(id).ToString(), true).ToString();
-            GetItemDate(id).mAddGoid = goid;
+            income = MoneyTake(income, GetPromotionMultiplier(id).ToString(), true).ToString();
+            GetItemDate(id).mAddGoid = income;
             GetItemDate(id).mLevelGoid = rolesEntry.Expend;
             Save();
             if (id == 100010)
@@ -385,13 +383,13 @@ namespace Figure
             {
                 if (!useItemDate.useItemDateList[i].mUnclk)
                 {
-                    bool isok = GetItemDate(useItemDate.useItemDateList[i].mLastId).mLevel >= GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel;
+                    bool canUnlock = GetItemDate(useItemDate.useItemDateList[i].mLastId).mLevel >= GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel;
                     // Performer 100020 is gated on 100010's level instead of on its own mLastId.
                     if (100020 == useItemDate.useItemDateList[i].mId)
                     {
-                        isok = GetItemDate(100010).mLevel >= (GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel);
+                        canUnlock = GetItemDate(100010).mLevel >= (GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel);
                     }
-                    if (isok)
+                    if (canUnlock)
                     {
                         ItemType = 1;
                         ShowItem = useItemDate.useItemDateList[i];
@@ -403,11 +401,11 @@ namespace Figure
                     ItemLevel itemLevel = itemLevellist.Find(Temp => Temp.mID == useItemDate.useItemDateList[i].mId);
                     if (itemLevel != null)
                     {
-                        int lastnum = itemLevel.videoList.Count;
-                        PromotionEntry promotionEntry = promotion.GetPromotionEntry(itemLevel.mID, lastnum + 1);
+                        int promotionCount = itemLevel.videoList.Count;
+                        PromotionEntry promotionEntry = promotion.GetPromotionEntry(itemLevel.mID, promotionCount + 1);
                         // A promotion is offered while fewer than PromotCount promotions are done,
                         // once the level reaches the next promotion entry's level.
-                        if (lastnum < promotion.PromotCount(itemLevel.mID) && useItemDate.useItemDateList[i].mLevel >= promotionEntry.Level)
+                        if (promotionCount < promotion.PromotCount(itemLevel.mID) && useItemDate.useItemDateList[i].mLevel >= promotionEntry.Level)
                         {
                             ItemType = 2;
                             ShowItem = useItemDate.useItemDateList[i];
@@ -418,7 +416,7 @@ namespace Figure
                 }
             }
 
-            if (TwentyMonery())
+            if (CanAffordTwentyLevels())
             {
                 return true;
             }
@@ -432,7 +430,7 @@ namespace Figure
         /// level through level+20 inclusive (21 rows). It returns true if the player's money covers
         /// that total.
         /// </summary>
-        bool TwentyMonery()
+        bool CanAffordTwentyLevels()
         {
             for (int i = 0; i < useItemDate.useItemDateList.Count; i++)
             {
@@ -440,15 +438,14 @@ namespace Figure
                 {
                     int level = useItemDate.useItemDateList[i].mLevel;
                     int to = level + 20;
-                    string goid = "0";
-                    for (int startlLeve = level; startlLeve <= to; startlLeve++)
+                    string cost = "0";
+                    for (int lv = level; lv <= to; lv++)
                     {
-                        RolesEntry rolesEntry = roles.getRolesEntry(useItemDate.useItemDateList[i].mId, startlLeve);
-                        goid = MoneyAdd(goid, rolesEntry.Expend, true).ToString();
+                        RolesEntry rolesEntry = roles.getRolesEntry(useItemDate.useItemDateList[i].mId, lv);
+                        cost = MoneyAdd(cost, rolesEntry.Expend, true).ToString();
                     }
 
-                    bool ismeet =IsMeet(PlayerDataManager.Instance.moneyData.Money, goid.ToString());
-                    if (ismeet)
+                    if (IsMeet(PlayerDataManager.Instance.moneyData.Money, cost))
                     {
                         ItemType = 3;
                         ShowItem = useItemDate.useItemDateList[i];
@@ -463,7 +460,7 @@ namespace Figure
         /// Returns the level needed for the next promotion. 1000000 stands for "all promotions
         /// done", so IsPromotionShow never passes for it.
         /// </summary>
-        int IsPromotion(int id)
+        int GetNextPromotionLevel(int id)
         {
             ItemLevel item = itemLevellist.Find(temp => temp.mID == id);
             if (item != null)
@@ -491,7 +488,7 @@ namespace Figure
 
         public bool IsPromotionShow(int id, int level)
         {
-            return level >= IsPromotion(id);
+            return level >= GetNextPromotionLevel(id);
         }
         public bool IsBalloon()
         {
@@ -514,9 +511,9 @@ namespace Figure
             // Both strings must be plain integer digits. BigInteger.Parse throws on anything else,
             // including an empty string.
             System.Numerics.BigInteger money = System.Numerics.BigInteger.Parse(one);
-            System.Numerics.BigInteger Lv = System.Numerics.BigInteger.Parse(two);
+            System.Numerics.BigInteger target = System.Numerics.BigInteger.Parse(two);
 
-            return money.CompareTo(Lv) >= 0;
+            return money.CompareTo(target) >= 0;
         }
         //乘法
         public System.Numerics.BigInteger MoneyTake(string one, string two, bool isShow = false)

@@ -48,8 +48,7 @@ namespace Figure
         }
         private async void SetSpriteAtlas()
         {
-            UnityEngine.U2D.SpriteAtlas spriteAtlas = await PFramework.Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>(supportPath);
-            playSpriteAtlas = spriteAtlas;
+            playSpriteAtlas = await PFramework.Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>(supportPath);
         }
 
         /// <summary>
@@ -78,11 +77,11 @@ namespace Figure
         {
             // The fan tier is the performer level divided by FsLevel, clamped to 1 through
             // EntryNum. For example, level 45 with FsLevel 10 gives tier 4.
-            int dlevel = Singleton.CSharpSingleton<FigureManager>.Instance.GetItemDate(Velrafen.StarData.ID.Value).mLevel / Singleton.CSharpSingleton<Velrafen.PlayerDataManager>.Instance.gameSetting.FsLevel;
+            int fansLevel = Singleton.CSharpSingleton<FigureManager>.Instance.GetItemDate(Velrafen.StarData.ID.Value).mLevel / Singleton.CSharpSingleton<Velrafen.PlayerDataManager>.Instance.gameSetting.FsLevel;
 
-            dlevel = dlevel <= fans.EntryNum(Velrafen.StarData.ID.Value)? dlevel:fans.EntryNum(Velrafen.StarData.ID.Value);
-            if (dlevel < 1) { dlevel = 1; }
-            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansRntry(Velrafen.StarData.ID.Value, dlevel);
+            fansLevel = fansLevel <= fans.EntryNum(Velrafen.StarData.ID.Value)? fansLevel:fans.EntryNum(Velrafen.StarData.ID.Value);
+            if (fansLevel < 1) { fansLevel = 1; }
+            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansRntry(Velrafen.StarData.ID.Value, fansLevel);
             Peach.OpenPageAsyncForget("Support/Prefab/Support", type, fansEntry);
         }
 
@@ -137,22 +136,22 @@ namespace Figure
         }
 
         public void SetEndPos(RectTransform  rectTransform, Vector3 pos) {
-            EndPos = WorldToScreen(rectTransform, pos);
+            EndPos = WorldToLocalPoint(rectTransform, pos);
         }
 
         /// <summary>
         /// Projects a world point through the UI camera to the screen, then into the local space of
         /// rectTransform.
         /// </summary>
-        private Vector2 WorldToScreen(RectTransform rectTransform, Vector3 pos)
+        private Vector2 WorldToLocalPoint(RectTransform rectTransform, Vector3 pos)
         {
             Camera camera = PageManager.Instance.UICamera;
-            Vector2 mousePos = Vector2.zero;
+            Vector2 screenPos = Vector2.zero;
             Vector3 temPos = camera.WorldToScreenPoint(pos);
-            mousePos.Set(temPos.x, temPos.y);
+            screenPos.Set(temPos.x, temPos.y);
             RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform,
-                mousePos, camera, out var temp);
-            return temp;
+                screenPos, camera, out var localPos);
+            return localPos;
         }
 
         /// <summary>
@@ -196,15 +195,15 @@ namespace Figure
         /// <returns></returns>
         public bool IsClosePop() {
             Transform transform = PageManager.Instance.GetCanvas(E_PageLayer.Popup).transform;
-            int cot = 0;
+            int activeCount = 0;
             for (int i = 0; i < transform.childCount; i++)
             {
                 if (transform.GetChild(i).gameObject.activeInHierarchy)
                 {
-                    cot++;
+                    activeCount++;
                 }
             }
-            return cot>0;
+            return activeCount>0;
         }
 
 

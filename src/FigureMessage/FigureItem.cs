@@ -34,7 +34,7 @@ namespace FigureMessage
         /// <summary>
         /// Recomputed on every read against the current money, so it can change between two reads.
         /// </summary>
-        bool isUnlockGoid { get { return FigureManager.Instance.IsMeet(PlayerDataManager.Instance.moneyData.Money, _itemData.mUnclkGoid.ToString()); } }
+        bool canAffordUnlock { get { return FigureManager.Instance.IsMeet(PlayerDataManager.Instance.moneyData.Money, _itemData.mUnclkGoid.ToString()); } }
         bool isUnlockLevel 
         {
             get
@@ -93,11 +93,11 @@ namespace FigureMessage
                 numUnlockGame.SetActive(!isUnlockLevel);
                 // The ad option shows when the player cannot afford the unlock, and the coin
                 // option when they can.
-                videoGame.SetActive(!isUnlockGoid);
-                clickGame.SetActive(isUnlockGoid);
+                videoGame.SetActive(!canAffordUnlock);
+                clickGame.SetActive(canAffordUnlock);
                 tipKuang.SetActive(false);
             }
-            goidText.text = FigureManager.Instance.ToMoneyShowStr(itemData.mLevelGoid.ToString());
+            goidText.text = FigureManager.Instance.ToMoneyShowStr(itemData.mLevelGoid);
             nameText.text = itemData.mName;
             levelText.text = itemData.mLevel + "万";
             notUnlockGoidNumText.text = FigureManager.Instance.ToMoneyShowStr(itemData.mUnclkGoid.ToString());
@@ -138,9 +138,9 @@ namespace FigureMessage
         }
         void UnlockBtnOnClick()
         {
-            Debug.Log(isUnlockGoid);
+            Debug.Log(canAffordUnlock);
             // Without enough coins the item is unlocked by a rewarded ad instead.
-            if (!isUnlockGoid)
+            if (!canAffordUnlock)
             {
                 Reward();
                 Debug.Log("观看广告");

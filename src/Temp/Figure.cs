@@ -46,14 +46,14 @@ namespace Temp
 
         protected override void OnPageCreate(Arguments args)
         {
-            int minin = 2;
-            int maxim = FigureManager.Instance.useItemDate.useItemDateList.Count - 2;
+            int minIndex = 2;
+            int maxIndex = FigureManager.Instance.useItemDate.useItemDateList.Count - 2;
             int Id = args.Get<int>(0);
             // Scrolls only when Id is strictly between 2 and count minus 2, at 263 units per step,
             // e.g. Id 5 gives posY 789.
-            if (Id > minin && Id < maxim)
+            if (Id > minIndex && Id < maxIndex)
             {
-                float posY =( Id - minin) * 263;
+                float posY =( Id - minIndex) * 263;
                 content.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, posY);
             }
         }
@@ -106,15 +106,15 @@ namespace Temp
                 return null;
             }
             LoopGridViewItem item = gridView.NewListViewItem("FigureItem");
-            FigureItem MovieControl = item.GetComponent<FigureItem>();
+            FigureItem itemView = item.GetComponent<FigureItem>();
             // Init adds click listeners, so it runs once per pooled item while SetData runs on
             // every reuse.
             if (!item.IsInitHandlerCalled)
             {
                 item.IsInitHandlerCalled = true;
-                MovieControl.Init();
+                itemView.Init();
             }
-            MovieControl.SetData(itemData, itemIndex, row, column);
+            itemView.SetData(itemData, itemIndex, row, column);
             return item;
         }
     }

@@ -117,17 +117,17 @@ namespace Velrafen
         {
             // The multiplier starts at 1 and adds the Rate of every buff still running, e.g. two
             // active buffs of 0.5 give 2.
-            float n = 1;
+            float multiplier = 1;
             for (int i = 0; i < buffLsit.Count; i++)
             {
                 if (buffLsit[i].EndTime >= time)
                 {
-                    n += buffLsit[i].Rate;
+                    multiplier += buffLsit[i].Rate;
                 }
             }
             
             
-           _revenue = Singleton.CSharpSingleton<Figure.FigureManager>.Instance.MoneyTake(_revenue, n.ToString(), true).ToString();
+           _revenue = Singleton.CSharpSingleton<Figure.FigureManager>.Instance.MoneyTake(_revenue, multiplier.ToString(), true).ToString();
            _income = _revenue;
         }
 

@@ -26,13 +26,13 @@ namespace Velrafen
         public void Init()
         {
             _role = Peach.GetCfg<Game.Cfg.Role>();
-            List<RoleEntry> entry = _role.getEntryList();
-            for (int i = 0; i < entry.Count; i++)
+            List<RoleEntry> entries = _role.getEntryList();
+            for (int i = 0; i < entries.Count; i++)
             {
                 // Calling Init again keeps existing entries and adds only missing IDs.
-                if (!roleInfoList.ContainsKey(entry[i].ID))
+                if (!roleInfoList.ContainsKey(entries[i].ID))
                 {
-                    roleInfoList.Add(entry[i].ID, new RoleInfo(entry[i]));
+                    roleInfoList.Add(entries[i].ID, new RoleInfo(entries[i]));
                 }
             }
         }
