@@ -137,7 +137,7 @@ public class UIParticleEffect : MonoBehaviour
 
     List<Transform> _currencyObj;
     /// <summary>
-    /// Runs from Start, so SetPos with IsWord true must not be called earlier because _currencyObj
+    /// Runs from Start, so SetPos with isWorld true must not be called earlier because _currencyObj
     /// would still be null.
     /// </summary>
     private async void LoadRes()
@@ -208,10 +208,10 @@ public class UIParticleEffect : MonoBehaviour
         foreach (Transform tform in currencyObj)
         {
             Vector3 radius = UnityEngine.Random.insideUnitCircle;
-            Vector3 targetPostion = radius * Range;
+            Vector3 targetPosition = radius * Range;
             Vector3 startPosition = radius * StartRange;
             startPosition = new Vector3(startPosition.x * StartRangeArea.x, startPosition.y * StartRangeArea.y, startPosition.z);
-            toPos.Add(targetPostion + tform.transform.position);
+            toPos.Add(targetPosition + tform.transform.position);
             fromPos.Add(startPosition + tform.transform.position);
         }
         float timer = 0;
@@ -241,7 +241,7 @@ public class UIParticleEffect : MonoBehaviour
         {
             // The step i/count spreads the curve peaks across the screen width, from the left for
             // the first icon to near the right for the last.
-            StartCoroutine(FlyCoin(currencyObj[i], fromPos[i], to, TimeToCollect, (float)i / (float)currencyObj.Count));
+            StartCoroutine(FlyCoin(currencyObj[i], fromPos[i], to, TimeToCollect, (float)i / currencyObj.Count));
         }
         // Each coin adds a random delay of up to 0.7 seconds, so the wait covers it too.
         yield return new WaitForSeconds(_coinCount * CoinFlyInteral + TimeToCollect + 0.7f);
@@ -250,13 +250,13 @@ public class UIParticleEffect : MonoBehaviour
     IEnumerator FlyCoin(Transform obj, Vector3 from, Vector3 to, float timeTotal, float step)
     {
         //最大高度
-        Vector3 num2 = new Vector3(Screen.width * step, Screen.height / 2, 0);
-        num2 = PageManager.Instance.UICamera.ScreenToWorldPoint(num2);
+        Vector3 controlPoint = new Vector3(Screen.width * step, Screen.height / 2, 0);
+        controlPoint = PageManager.Instance.UICamera.ScreenToWorldPoint(controlPoint);
 
-        Vector3[] vecList = BezierUtils.GetBeizerList(from, num2, to, SegmentNum);
+        Vector3[] vecList = BezierUtils.GetBeizerList(from, controlPoint, to, SegmentNum);
         // Each of the SegmentNum segments takes an equal share of timeTotal; for example, 1 second
         // over 15 segments is about 0.067 seconds each.
-        var timer = timeTotal / (SegmentNum);
+        var segmentTime = timeTotal / (SegmentNum);
         int index = 0;
 
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, 0.7f));
@@ -269,9 +269,9 @@ public class UIParticleEffect : MonoBehaviour
 
         while (index < SegmentNum)
         {
-            obj.transform.DOMove(vecList[index], timer).SetEase(Ease.Linear);
+            obj.transform.DOMove(vecList[index], segmentTime).SetEase(Ease.Linear);
             index++;
-            yield return new WaitForSeconds(timer);
+            yield return new WaitForSeconds(segmentTime);
         }
 
         // The first icon to finish its path fires the handler; the icons that follow skip it.
@@ -318,12 +318,12 @@ public class UIParticleEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// IsWord true uses the passed points; false reads both points from the set RectTransforms.
+    /// isWorld true uses the passed points; false reads both points from the set RectTransforms.
     /// Either way every icon is moved to the start.
     /// </summary>
-    public void SetPos(Vector3 startPos, Vector3 endPos, bool IsWord = true)
+    public void SetPos(Vector3 startPos, Vector3 endPos, bool isWorld = true)
     {
-        if (IsWord)
+        if (isWorld)
         {
             StartPos = new Vector3(startPos.x, startPos.y, 0);
             EndPos = endPos;

@@ -36,8 +36,8 @@ namespace Temp
         {
             qiQiuBtn.onClick.AddListener(QiQiuBtnOnClick);
             qiQiuVideoBtn.onClick.AddListener(QiQiuVideoBtnOnClick);
-            Peach.RegisterEvent("event_promotion_succer", PromotionSuccer);
-            Peach.RegisterEvent("event_fly", FlyGoid);
+            Peach.RegisterEvent("event_promotion_succer", PromotionSuccess);
+            Peach.RegisterEvent("event_fly", FlyGold);
             //1秒钟检测一次
             Peach.Interval(1, 1, (int num) =>
             {
@@ -133,7 +133,7 @@ namespace Temp
         {
             qiQiuBtn.transform.gameObject.SetActive(false);
             string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), PlayerDataManager.Instance.gameSetting.FreeMoneyTime.ToString(), true).ToString();
-            FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin.ToString(), false);
+            FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin, false);
             Peach.PublishEvent("event_get_free_money");
             PopupManager.Instance.StartFlay(qiQiuBtn.transform.position, FlyType.money);
             Debug.Log("=======金币加成功");
@@ -147,7 +147,7 @@ namespace Temp
                 // The video reward passes RVMoneyNum times the FreeMoneyTime that the free balloon
                 // uses.
                 string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), (PlayerDataManager.Instance.gameSetting.RVMoneyNum * PlayerDataManager.Instance.gameSetting.FreeMoneyTime).ToString(), true).ToString();
-                FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin.ToString(), false);
+                FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin, false);
                 Peach.PublishEvent("event_get_free_money");
                 PopupManager.Instance.StartFlay(qiQiuVideoBtn.transform.position, FlyType.money);
                 qiQiuVideoBtn.transform.gameObject.SetActive(false);
@@ -157,7 +157,7 @@ namespace Temp
             }
         }
 
-        void PromotionSuccer(EventArguments args)
+        void PromotionSuccess(EventArguments args)
         {
             jinJi.SetActive(true);
             Peach.Delay(2,()=>
@@ -165,7 +165,7 @@ namespace Temp
                 jinJi.SetActive(false);
             });
         }
-        void FlyGoid(EventArguments args)
+        void FlyGold(EventArguments args)
         {
             // Event argument 0 is the start world position and argument 1 is the FlyType.
             uiParticleMove.ScriptsName = PopupManager.Instance.GetFlyName(args.Get<FlyType>(1));

@@ -48,7 +48,7 @@ namespace Temp
 			closeBtn.onClick.AddListener(() =>
 			{
 				CloseOnClick();
-				instans();
+				ShowInterstitialAd();
 			});
 
 			numVideoBtn.onClick.AddListener(NumVideoClick);
@@ -73,14 +73,14 @@ namespace Temp
 			// shifted, since those opens need no ad.
 			if (PlayerDataManager.Instance.playerDate.VideoCount <= 3)
 			{
-				var yHight = videoBtn.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.y;
-				videoBtn.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector2(0, yHight);
+				var labelY = videoBtn.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.y;
+				videoBtn.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector2(0, labelY);
 				videoBtn.transform.GetChild(1).gameObject.SetActive(false);
 			}
 			AdsManager.Instance.ShowNativeAd("ad_nativebottom");
 			AdsManager.Instance.Load();
 		}
-		private async void instans()
+		private async void ShowInterstitialAd()
 		{
 			await AdsManager.Instance.ShowAd("ad_interstitial");
 		}
@@ -96,7 +96,7 @@ namespace Temp
 			if (isNum)
 			{
 				PopupManager.Instance.DoSclceAnim(this.panrtNum);
-				CallBeak(false);
+				OpenPacket(false);
 				numCloseBtn.gameObject.SetActive(true);
 			}
 			else
@@ -125,7 +125,7 @@ namespace Temp
 			}
 			else
 			{
-				CallBeak(true);
+				OpenPacket(true);
 				PlayerDataManager.Instance.playerDate.VideoCount += 1;
 			}
 		}
@@ -148,11 +148,11 @@ namespace Temp
 		{
 			if (await AdsManager.Instance.ShowAd("ad_common"))
 			{
-				CallBeak();
+				OpenPacket();
 			}
 		}
 
-		private async void CallBeak(bool isVideo = true)
+		private async void OpenPacket(bool isVideo = true)
 		{
 			this.panrtRed.SetActive(false);
 			this.panrtNum.SetActive(true);
@@ -174,19 +174,19 @@ namespace Temp
 
 			// Progress is a 0-1 fraction of moneyEntry.Speed, e.g. current 300 plus 100 with Speed
 			// 1000 animates 0.3 to 0.4.
-			float thisV = (float)num / moneyEntry.Speed;
+			float addedProgress = (float)num / moneyEntry.Speed;
 			float startNum = (float)PlayerDataManager.Instance.RedPacketInfo.current_progress / moneyEntry.Speed;
-			float endNum = startNum + thisV;
+			float endNum = startNum + addedProgress;
 			vanle1.fillAmount = startNum;
-			float hight = tip.transform.GetComponent<RectTransform>().anchoredPosition.y;
+			float tipY = tip.transform.GetComponent<RectTransform>().anchoredPosition.y;
 			DOTween.To(() => startNum, x => startNum = x, endNum, 1).OnUpdate(
 				() =>
 				{
 					// Clamped at 1 so the bar and tip marker never run past the full width even
 					// when progress overflows.
-					float num1 = startNum >= 1 ? 1 : startNum;
-					tip.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(num1 * Width, hight);
-					vanle.fillAmount = num1;
+					float progress = startNum >= 1 ? 1 : startNum;
+					tip.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(progress * Width, tipY);
+					vanle.fillAmount = progress;
 					var fillValue = vanle.fillAmount * 100;
 					tipText.text = string.Format("{0}%", fillValue.ToString("F2"));
 				});

@@ -62,7 +62,7 @@ namespace Temp
                     PopTypeFanGiftBag(args);
                     break;
                 case PopType.RedBox:
-                    PopTyoeRed();
+                    PopTypeRed();
                     break;
                 case PopType.Money:
                     // Money shows its close button at once with the alternate sprite, overriding
@@ -106,18 +106,17 @@ namespace Temp
             switch (giftType)
             {
                 case GiftType.Red:
-                    string moneyztr = (entry.Content).ToString();
-                    tipText.text = string.Format(GiftEntry.Tip, moneyztr);
+                    tipText.text = string.Format(GiftEntry.Tip, (entry.Content).ToString());
                     break;
                 case GiftType.Fs:
                     tipText.text = string.Format(GiftEntry.Tip, entry.Content);
                     break;
                 case GiftType.Money:
                     // The shown amount is worked out the same way as the payout in
-                    // VideoSuccerFanGiftBag, so the text matches what is credited.
+                    // VideoSuccessFanGiftBag, so the text matches what is credited.
                     string moneys = FigureManager.Instance.MoneyTake((FigureManager.Instance.GetItemDate(entry.ID).mAddGoid).ToString(), (entry.Content).ToString(), true).ToString();
-                    string moneyzts = FigureManager.Instance.ToMoneyShowStr(moneys);
-                    tipText.text = string.Format(GiftEntry.Tip, moneyzts);
+                    string moneyShow = FigureManager.Instance.ToMoneyShowStr(moneys);
+                    tipText.text = string.Format(GiftEntry.Tip, moneyShow);
                     break;
                 case GiftType.Gift:
                     // The Gift tip is formatted with Time as {0} and Name as {1}.
@@ -132,24 +131,24 @@ namespace Temp
             videoImage.sprite = PopupManager.Instance.GetSprite("an-hd");
             icon.sprite = PopupManager.Instance.GetSprite("cp_tb");
             icon.SetNativeSize();
-            int Moneyz = PlayerDataManager.Instance.gameSetting.MoneyTime;
-            Debug.Log(Moneyz + "=====" + FigureManager.Instance.AddMyGoid());
-            // The same MoneyTime-based figure is recomputed in VideoSuccerMoney at payout;
+            int moneyTime = PlayerDataManager.Instance.gameSetting.MoneyTime;
+            Debug.Log(moneyTime + "=====" + FigureManager.Instance.AddMyGoid());
+            // The same MoneyTime-based figure is recomputed in VideoSuccessMoney at payout;
             // AddMyGoid may change between display and claim, so the two can differ.
-            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid(), (Moneyz).ToString(), true).ToString();
-            Debug.Log(Moneyz + "=====" + FigureManager.Instance.AddMyGoid()+"=="+moneys);
-            string moneyzts = FigureManager.Instance.ToMoneyShowStr(moneys);
-            tipText.text = string.Format("获得免费金币{0}钞票", moneyzts);
+            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid(), moneyTime.ToString(), true).ToString();
+            Debug.Log(moneyTime + "=====" + FigureManager.Instance.AddMyGoid()+"=="+moneys);
+            string moneyShow = FigureManager.Instance.ToMoneyShowStr(moneys);
+            tipText.text = string.Format("获得免费金币{0}钞票", moneyShow);
         }
 
-        private void PopTyoeRed()
+        private void PopTypeRed()
         {
             title.sprite = PopupManager.Instance.GetSprite(type);
             videoImage.sprite = PopupManager.Instance.GetSprite("an-hd");
             icon.sprite = PopupManager.Instance.GetSprite("jd_tb");
             icon.SetNativeSize();
             tipText.text = "恭喜获得大量宝箱进度";
-            // Box progress flies as soon as the popup opens; VideoSuccerRed credits nothing after
+            // Box progress flies as soon as the popup opens; VideoSuccessRed credits nothing after
             // the video.
             PopupManager.Instance.StartFlay(icon.transform.position, FlyType.Red);
         }
@@ -165,7 +164,7 @@ namespace Temp
                     }
                     else
                     {
-                        VideoSuccerFanGiftBag();
+                        VideoSuccessFanGiftBag();
                         Debug.Log("领取奖励");
                     }                   
                     break;
@@ -190,8 +189,8 @@ namespace Temp
                 // reports it was shown; the popup closes either way.
                 if (await AdsManager.Instance.ShowAd("ad_interstitial"))
                 {
-                    int moneyz = PlayerDataManager.Instance.gameSetting.CloseMoney;
-                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), (moneyz).ToString(), true).ToString();
+                    int closeMoney = PlayerDataManager.Instance.gameSetting.CloseMoney;
+                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), closeMoney.ToString(), true).ToString();
                     FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
                     Peach.PublishEvent("event_get_free_money");
                     EventUtility.LogEvent("cus_ad_click_rv_nocoin");
@@ -201,21 +200,21 @@ namespace Temp
                 Close();
                 // A second interstitial is requested after closing, whether or not the first one
                 // showed.
-                InstansVideo();
+                ShowInterstitialAd();
             }
             else
             {
                 Close();
-                InstansVideo();
+                ShowInterstitialAd();
             }
         }
 
-        private async void InstansVideo()//插屏
+        private async void ShowInterstitialAd()//插屏
         {
             await AdsManager.Instance.ShowAd("ad_interstitial");
         }
 
-        private void VideoSuccerFanGiftBag()
+        private void VideoSuccessFanGiftBag()
         {
             switch (giftType)
             {
@@ -231,7 +230,7 @@ namespace Temp
                     break;
                 case GiftType.Money:
                     string moneys = FigureManager.Instance.MoneyTake((FigureManager.Instance.GetItemDate(entry.ID).mAddGoid).ToString(), (entry.Content).ToString(), true).ToString();
-                    FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, (moneys).ToString(), false);
+                    FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
                     Peach.PublishEvent("event_get_free_money");
                     EventUtility.LogEvent("cus_ad_click_rv_nocoin");
                     PopupManager.Instance.StartFlay(icon.transform.position, FlyType.money);
@@ -247,18 +246,18 @@ namespace Temp
             Close();
         }
 
-        private void VideoSuccerMoney()
+        private void VideoSuccessMoney()
         {
-            int Moneyz = PlayerDataManager.Instance.gameSetting.MoneyTime;                     
-            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), (Moneyz).ToString(), true).ToString();
-            FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, (moneys).ToString(), false);
+            int moneyTime = PlayerDataManager.Instance.gameSetting.MoneyTime;                     
+            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), moneyTime.ToString(), true).ToString();
+            FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
             Peach.PublishEvent("event_get_free_money");
             EventUtility.LogEvent("cus_ad_click_rv_nocoin");
             PopupManager.Instance.StartFlay(icon.transform.position, FlyType.money);
             Close();
         }
 
-        private void VideoSuccerRed()
+        private void VideoSuccessRed()
         {
         }
 
@@ -270,13 +269,13 @@ namespace Temp
                 switch (type)
                 {
                     case PopType.FanGiftBag:
-                        VideoSuccerFanGiftBag();
+                        VideoSuccessFanGiftBag();
                         break;
                     case PopType.RedBox:
-                        VideoSuccerRed();
+                        VideoSuccessRed();
                         break;
                     case PopType.Money:
-                        VideoSuccerMoney();
+                        VideoSuccessMoney();
                         break;
                 }
                 Debug.Log("领取奖励");

@@ -40,7 +40,7 @@ namespace Velrafen
             buttonGet.AddButtonClick(Withdrawal, this);
         }
 
-        public void UpdateItem(RedPacketItem redPacketItem, MoneyEntry moneyEntryList)
+        public void UpdateItem(RedPacketItem redPacketItem, MoneyEntry moneyEntry)
         {
             // Rows needing more tickets than the player holds stay masked and hide the fan medal
             // counter.
@@ -51,13 +51,13 @@ namespace Velrafen
             }
             else
             {
-                countDownText.text = $"({redPacketItem.fans_medal_count}/{moneyEntryList.Limit})粉丝勋章";
+                countDownText.text = $"({redPacketItem.fans_medal_count}/{moneyEntry.Limit})粉丝勋章";
                 mask.SetActive(false);
             }
             lockState.text = redPacketItem.title;
             // A total_progress of zero gives a float division by zero rather than an exception;
             // e.g. 30/120 shows "25.0%".
-            pro = (float)redPacketItem.current_progress / (float)redPacketItem.total_progress;
+            pro = (float)redPacketItem.current_progress / redPacketItem.total_progress;
             progress.fillAmount = pro;
             textProgress.text = (pro * 100).ToString("0.0") + "%";
             buttonGet.SetActive(false);

@@ -117,8 +117,7 @@ namespace Velrafen
                 mask.SetActive(true);
             }
 
-            ListResponse res = await ServerManager.GetList();
-            _redPacket = res;
+            _redPacket = await ServerManager.GetList();
            
             // A failed request shows a network toast and closes the page without touching the
             // rows.

@@ -7,7 +7,7 @@ namespace Movie.MyUtils
         /// <summary>
         /// This is a quadratic Bezier: one control point with weights (1-t)^2, 2(1-t)t and t^2.
         /// </summary>
-        private static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+        private static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
         {
             //计算贝塞尔曲线上指定比例的坐标，（Pow:n次方）
             float u = 1 - t;
@@ -26,11 +26,8 @@ namespace Movie.MyUtils
             // entry. For example, n=4 samples t = .25, .5, .75 and 1.
             for (int i = 1; i <= segmentNum; i++)
             {
-                Vector3 vector = new Vector3();
                 //计算贝塞尔曲线上的点
-                vector = CalculateCubicBezierPoint(i / (float)segmentNum, startPoint, controlPoint, endPoint);
-
-                itemVector[i - 1] = vector;
+                itemVector[i - 1] = CalculateQuadraticBezierPoint(i / (float)segmentNum, startPoint, controlPoint, endPoint);
             }
             return itemVector;
         }
