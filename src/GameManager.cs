@@ -32,7 +32,7 @@ public class GameManager : MonoSingleton<GameManager>
 
             // The timestamp is stored in seconds as an int so the offline span can be measured on
             // resume.
-            OfflineDate.LastClickPageTime.Value =(int)ServerManager.ServerTime.NowStamp;
+            OfflineDate.LastClickPageTime.Value =ServerManager.ServerTime.NowStamp;
             PlayerDataManager.Instance.offlineDate.Save();
         }
         else

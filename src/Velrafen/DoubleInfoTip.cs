@@ -21,7 +21,7 @@ namespace Velrafen
             // Starts in the off state so the flag in PlayerDataManager and the widgets agree
             // before any event arrives.
             DoubleOff(null);
-            Peach.RegisterEvent("event_double_on", DoubeleOn, this);
+            Peach.RegisterEvent("event_double_on", DoubleOn, this);
             Peach.RegisterEvent("event_double_off", DoubleOff, this);
         }
 
@@ -40,7 +40,7 @@ namespace Velrafen
             }
         }
 
-        private void DoubeleOn(EventArguments arguments)
+        private void DoubleOn(EventArguments arguments)
         {
             // Double income lasts 300 seconds; a new on event restarts the full count.
             _countDown = 300;

@@ -35,12 +35,12 @@ namespace Velrafen
 
         }
 
-        public void AddProgress(int p)
+        public void AddProgress(int percent)
         {
             // Once the box is opening, further clicks add nothing until OpenPage clears the lock.
             if(_lock)
                 return;
-            FanRewardManager.Instance._giftProgress[_index] += (p);
+            FanRewardManager.Instance._giftProgress[_index] += (percent);
             if (FanRewardManager.Instance._giftProgress[_index] >= 100)
             {
                 // Progress is capped at 100 so the text and fill never go past full.

@@ -26,8 +26,8 @@ namespace Velrafen
         /// </summary>
         private int _tail = 6;
         private Barrage _barrage;
-        private BarrageEntry _entry1;
-        private BarrageEntry _entry2;
+        private BarrageEntry _nameEntry;
+        private BarrageEntry _messageEntry;
         private int _entryIndex;
         private string[] spriteNameList = new string[] {"danmutubiao","danmutubiaoh","danmutubiaozi"};
 
@@ -38,7 +38,7 @@ namespace Velrafen
             _tail = barrageItems.Length - 1;
             // The interval is registered before the config is fetched; the first tick comes 2
             // seconds later, so the config is ready by then.
-            Peach.Interval(2,UpdateBattageAsync, -1);
+            Peach.Interval(2,UpdateBarrage, -1);
             _barrage = Peach.GetCfg<Game.Cfg.Barrage>();
         }
 
@@ -51,15 +51,15 @@ namespace Velrafen
         {
             for (int i = 0; i < barrageItems.Length; i++)
             {
-                _entry1 = GetRandomEntry();
-                _entry2 = GetRandomEntry();
+                _nameEntry = GetRandomEntry();
+                _messageEntry = GetRandomEntry();
                 // The same random index picks the avatar label (0 to 9) and one of the three
                 // icons, so both follow the last drawn entry.
-                barrageItems[i].UpdateItem((_entryIndex % 10).ToString() , _entry1.Name, _entry2.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
+                barrageItems[i].UpdateItem((_entryIndex % 10).ToString() , _nameEntry.Name, _messageEntry.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
             }
         }
 
-        private void UpdateBattageAsync(int count)
+        private void UpdateBarrage(int count)
         {
             // The slot at the head is the oldest, so it goes back to the start before everything
             // moves up.
@@ -68,9 +68,9 @@ namespace Velrafen
             {
                 barrageItems[i].transform.DOLocalMove(barrageItems[i].transform.localPosition + Vector3.up * 50, 1);
             }
-            _entry1 = GetRandomEntry();
-            _entry2 = GetRandomEntry();
-            barrageItems[_head].UpdateItem((_entryIndex % 10).ToString(), _entry1.Name, _entry2.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
+            _nameEntry = GetRandomEntry();
+            _messageEntry = GetRandomEntry();
+            barrageItems[_head].UpdateItem((_entryIndex % 10).ToString(), _nameEntry.Name, _messageEntry.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
             _head += 1;
             // Head wraps around so the items are reused in rotation, e.g. with 7 items: 0, 1 … 6,
             // 0.

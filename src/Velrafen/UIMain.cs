@@ -132,7 +132,7 @@ namespace Velrafen
                 if (OfflineDate.LastClickPageTime.Value == 0)
                 {
                     OfflineDate.LastClickPageTime.Value =
-                        (int) ServerManager.ServerTime.NowStamp;
+                        ServerManager.ServerTime.NowStamp;
                     PlayerDataManager.Instance.offlineDate.Save();
                 }
             }

@@ -54,8 +54,7 @@ namespace Velrafen
             // withdraw.
             if (ServerManager.IsBind)
             {
-    	        ListResponse res = await ServerManager.Withdraw(id);
-    	        _response = res;
+    	        _response = await ServerManager.Withdraw(id);
                 if (_response == null)
                 {
                     UIToastPopup.Show("提现失败");

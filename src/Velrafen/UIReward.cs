@@ -30,17 +30,17 @@ namespace Velrafen
             _tail = _rewardItems.Length - 1;
             _gift = Peach.GetCfg<Game.Cfg.Gift>();
             Peach.RegisterEvent("event_give_star_award", AddBuff, this);
-            Peach.RegisterEvent("switch_Figure", UpdateRewrd, this);
+            Peach.RegisterEvent("switch_Figure", UpdateReward, this);
         }
         void Start()
         {
-            UpdateRewrd(null);
+            UpdateReward(null);
         }
         /// <summary>
         /// Refills the ring from the current star's buff list, writing backward from the slot
         /// before _tail and hiding whatever slots are left unused.
         /// </summary>
-        private void UpdateRewrd(EventArguments arguments)
+        private void UpdateReward(EventArguments arguments)
         {
             var list = Singleton.CSharpSingleton<RoleInfoManager>.Instance.roleInfoList[StarData.ID.Value].buffLsit;
             int index = _tail - 1;
@@ -89,14 +89,13 @@ namespace Velrafen
         {
             int id = arguments.Get<int>(0);
             _curGift = _gift.GetGift(id);
-            UpdateBattageAsync();
+            ShowGiftAsync();
         }
 
         private async void LoadSprite()
         {
             _atlas = new SpriteAtlas();
-            var atlas = await Peach.LoadAsync<SpriteAtlas>("Main/Atlas/UIAtlas");
-            _atlas = atlas;
+            _atlas = await Peach.LoadAsync<SpriteAtlas>("Main/Atlas/UIAtlas");
             Debug.Log("加载图集完成4");
             _isComplete = true;
         }
@@ -106,19 +105,19 @@ namespace Velrafen
         /// new gift into _tail from the left. A gift that comes while another is moving in waits
         /// for it to end.
         /// </summary>
-        private async void UpdateBattageAsync()
+        private async void ShowGiftAsync()
         {
             Game.Cfg.GiftEntry curGift = _curGift;
             while (_isMoving)
                 await Delay(0.1f);
             _isMoving = true;
             #region 上移
-            int canvas = _head;
-            while (canvas != _tail)
+            int slot = _head;
+            while (slot != _tail)
             {
-                _rewardItems[canvas].transform.DOLocalMove(_rewardItems[canvas].transform.localPosition + Vector3.up * 130, 1);
-                canvas++;
-                canvas %= _rewardItems.Length;
+                _rewardItems[slot].transform.DOLocalMove(_rewardItems[slot].transform.localPosition + Vector3.up * 130, 1);
+                slot++;
+                slot %= _rewardItems.Length;
             }
             #endregion
             // The head item scrolls off the top, so it is hidden before the tail is refilled.

@@ -44,23 +44,23 @@ namespace Velrafen
             var rectTrans = graphic.rectTransform;
             // Both targets are measured from the start position, so the text rises 30 units, then
             // to 60.
-            var up = rectTrans.DOLocalMoveY(rectTrans.localPosition.y + 30, time);
-            var up1 = rectTrans.DOLocalMoveY(rectTrans.localPosition.y + 60, time);
+            var riseIn = rectTrans.DOLocalMoveY(rectTrans.localPosition.y + 30, time);
+            var riseOut = rectTrans.DOLocalMoveY(rectTrans.localPosition.y + 60, time);
 
             var color = graphic.color;
             // Alpha is zeroed first so the fade-in starts invisible.
             color.a = 0;
             graphic.color = color;
 
-            var alphaHide = graphic.DOColor(new Color(color.r, color.g, color.b, 1), time);
-            var alphaShow = graphic.DOColor(new Color(color.r, color.g, color.b, 0), time);
+            var fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1), time);
+            var fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0), time);
 
             var sequence = DOTween.Sequence();
-            sequence.Append(up);
-            sequence.Join(alphaHide);
+            sequence.Append(riseIn);
+            sequence.Join(fadeIn);
             sequence.AppendInterval(time);
-            sequence.Append(up1);
-            sequence.Join(alphaShow);
+            sequence.Append(riseOut);
+            sequence.Join(fadeOut);
         }
 
         /// <summary>
