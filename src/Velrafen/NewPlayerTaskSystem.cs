@@ -19,9 +19,9 @@ namespace Velrafen
         public const int activity_duration_day = 9;
         public const int max_red_packet_progress = 200;
 
-        private Data.NewPlayerTaskData _taskDta;
+        private Data.NewPlayerTaskData _taskData;
         private bool _isOpen = false;
-        public Data.NewPlayerTaskData TaskData => _taskDta;
+        public Data.NewPlayerTaskData TaskData => _taskData;
         public bool IsOpen => _isOpen;
         /// <summary>
         /// The login day is capped at 7, so players who logged in later still see day 7 as their
@@ -52,14 +52,14 @@ namespace Velrafen
                 return;
             }
 
-            _taskDta = Peach.LoadData<Data.NewPlayerTaskData>();
+            _taskData = Peach.LoadData<Data.NewPlayerTaskData>();
             // Adds one entity for each unlocked day that has none yet, keeping Tasks indexed as
             // day - 1.
-            for (int i = _taskDta.Tasks.Count; i < CurrentDay; i++)
+            for (int i = _taskData.Tasks.Count; i < CurrentDay; i++)
             {
-                _taskDta.Tasks.Add(CreateNewPlayerTaskEntity(i + 1));
+                _taskData.Tasks.Add(CreateNewPlayerTaskEntity(i + 1));
             }
-            _taskDta.Save();
+            _taskData.Save();
 
             Peach.Interval(1f, OnUpdate);
             Peach.RegisterEvent("event_double_on", OnUseDoubleAward);
@@ -141,7 +141,7 @@ namespace Velrafen
                 return;
             }
 
-            List<Data.NewPlayerTaskEntity> tasks = _taskDta.Tasks;
+            List<Data.NewPlayerTaskEntity> tasks = _taskData.Tasks;
             for (int i = 0; i < tasks.Count; i++)
             {
                 List<Data.NewPlayerTaskElement> elements = tasks[i].elements;
@@ -155,7 +155,7 @@ namespace Velrafen
                 }
             }
 
-            _taskDta.Save();
+            _taskData.Save();
             Peach.PublishEvent("event_new_player_task_update");
         }
 
@@ -171,7 +171,7 @@ namespace Velrafen
                 return;
             }
 
-            List<Data.NewPlayerTaskElement> elements = _taskDta.Tasks[day - 1].elements;
+            List<Data.NewPlayerTaskElement> elements = _taskData.Tasks[day - 1].elements;
             for(int i = 0; i < elements.Count; i++)
             {
                 Data.NewPlayerTaskElement element = elements[i];
@@ -193,7 +193,7 @@ namespace Velrafen
                 }
             }
 
-            _taskDta.Save();
+            _taskData.Save();
         }
     }
 }

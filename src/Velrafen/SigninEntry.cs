@@ -23,14 +23,14 @@ namespace Velrafen
         {
             BtnEntry.onClick.AddListener(OnClickEntry);
             Peach.Interval(0.1f, OnUpdate);
-            Peach.RegisterEvent("event_star_level_changed", OnStarLevelhanged);
+            Peach.RegisterEvent("event_star_level_changed", OnStarLevelChanged);
         }
 
         /// <summary>
         /// Opens sign-in automatically only for role 100010, only when its level equals the
         /// configured sign-in level, and only when sign-in is still available.
         /// </summary>
-        private void OnStarLevelhanged(EventArguments args)
+        private void OnStarLevelChanged(EventArguments args)
         {
             int id = args.Get<int>(0);
             if (id != 100010)
@@ -60,12 +60,12 @@ namespace Velrafen
         void OnUpdate(int count)
         {
             var data = PlayerDataManager.Instance;
-            SignInInfo sininInfo = data.SignInInfo;
+            SignInInfo signInInfo = data.SignInInfo;
 
             // The tip shows only while sign-in is available and the page has not been clicked
             // today.
-            var hasRaddet = (!SignInData.TodayClick && sininInfo.CanSignIn);
-            InfoTipGo.SetActive(hasRaddet);
+            var hasRedDot = (!SignInData.TodayClick && signInInfo.CanSignIn);
+            InfoTipGo.SetActive(hasRedDot);
         }
     }
 }

@@ -22,10 +22,10 @@ namespace Velrafen
             // Runs once at once so the tip is right before the first interval tick.
             OnUpdate(1);
             Peach.Interval(0.1f, OnUpdate);
-            Peach.RegisterEvent("event_star_level_changed", OnStarLevelhanged);
+            Peach.RegisterEvent("event_star_level_changed", OnStarLevelChanged);
         }
 
-        private void OnStarLevelhanged(EventArguments args)
+        private void OnStarLevelChanged(EventArguments args)
         {
             int id = args.Get<int>(0);
             if (id != 100010)
@@ -45,31 +45,31 @@ namespace Velrafen
 
         private void OnUpdate(int count)
         {
-            bool rr = false; 
-            StarGiftData starGiftSetting = StarGiftSystem.Instance.Data;
-            StarGiftEntity starGiftEntity = starGiftSetting.GetStarGiftEntity(StarData.ID.Value); 
+            bool hasAvailableGift = false; 
+            StarGiftData starGiftData = StarGiftSystem.Instance.Data;
+            StarGiftEntity starGiftEntity = starGiftData.GetStarGiftEntity(StarData.ID.Value); 
             if (starGiftEntity == null)
             {
                 InfoTipGo.SetActive(false);
                 return;
             }
 
-            foreach (StarGiftElement setting in starGiftEntity.elements)
+            foreach (StarGiftElement element in starGiftEntity.elements)
             { 
                 // A gift counts only when its cooldown has ended and it is free or the player owns
                 // at least one.
-                if (setting.RemainTime == 0)
+                if (element.RemainTime == 0)
                 {
-                    GiftEntry enty = Peach.GetCfg<Gift>().GetGiftEntry(setting.id);
-                    if (enty.IsFree || starGiftSetting.GetGiftCount(setting.id) > 0)
+                    GiftEntry giftEntry = Peach.GetCfg<Gift>().GetGiftEntry(element.id);
+                    if (giftEntry.IsFree || starGiftData.GetGiftCount(element.id) > 0)
                     {
-                        rr = true;
+                        hasAvailableGift = true;
                         break;
                     }
                 }
             }
 
-            InfoTipGo.SetActive(rr); 
+            InfoTipGo.SetActive(hasAvailableGift); 
         }
 
         void OnClickEntry()

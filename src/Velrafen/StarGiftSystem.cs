@@ -56,10 +56,10 @@ namespace Velrafen
             }
 
             GameSettingEntry gameSetting = PlayerDataManager.Instance.gameSetting;
-            float rr = Time.realtimeSinceStartup - _switchStarTime;
+            float elapsed = Time.realtimeSinceStartup - _switchStarTime;
             // Fires once GiftTime seconds have passed since the last star switch, measured in real
             // time so pausing does not stop it.
-            if (rr >= gameSetting.GiftTime)
+            if (elapsed >= gameSetting.GiftTime)
             {
                 int starId = StarData.ID.Value;
 
@@ -97,7 +97,7 @@ namespace Velrafen
                     _data.AutoGiftInfos.Add(autogiftData);
                 }
                 autogiftData.giftCount++;
-                _data.LastAutoGiftTime = (int)ServerManager.ServerTime.NowStamp;
+                _data.LastAutoGiftTime = ServerManager.ServerTime.NowStamp;
                 _data.Save(); 
                 _switchStarTime = 0;
             }
@@ -112,13 +112,13 @@ namespace Velrafen
         private void OnGetFansGift(EventArguments args)
         {
             // 加奖励
-            int country = args.Get<int>(0);
+            int giftId = args.Get<int>(0);
             // The event argument is used as a gift id: one owned gift of that id is added.
-            GiftInfo giftInfo = _data.GetGiftInfo(country);
+            GiftInfo giftInfo = _data.GetGiftInfo(giftId);
             if (giftInfo == null)
             {
                 giftInfo = new GiftInfo();
-                giftInfo.giftId = country;
+                giftInfo.giftId = giftId;
                 _data.GiftInfos.Add(giftInfo);
             }
             giftInfo.count++;
@@ -141,8 +141,8 @@ namespace Velrafen
             // add nothing twice.
             for (int i = 0; i < loginDay; i++)
             {
-                int curIndex = i + 1;
-                IEnumerable<GiftEntry> gifts = Peach.GetCfg<Gift>().GetGiftEntryByDay(curIndex);
+                int day = i + 1;
+                IEnumerable<GiftEntry> gifts = Peach.GetCfg<Gift>().GetGiftEntryByDay(day);
                 foreach (GiftEntry giftEntry in gifts)
                 {
                     if (starGiftEntity.GetElement(giftEntry.ID) != null)

@@ -26,8 +26,8 @@ namespace Velrafen
         private void OnUpdate(int count)
         {
             var taskData = TaskSystem.Instance.TaskData;
-            var hasCanGetAward = taskData.CanGetAward(TaskTabType.DailyTask) || taskData.CanGetAward(TaskTabType.Achievement);
-            InfoTipGo.SetActive(hasCanGetAward);
+            var canGetAward = taskData.CanGetAward(TaskTabType.DailyTask) || taskData.CanGetAward(TaskTabType.Achievement);
+            InfoTipGo.SetActive(canGetAward);
         }
 
         private void OnClickEntry()

@@ -18,44 +18,44 @@ namespace Velrafen
         /// <summary>
         /// 任务数据
         /// </summary>
-        private TaskData _taskDta;
+        private TaskData _taskData;
 
-        public TaskData TaskData => _taskDta;
+        public TaskData TaskData => _taskData;
 
         /// <summary>
         /// 初始化
         /// </summary>
         public void Init()
         {
-            _taskDta = Peach.LoadData<TaskData>();
+            _taskData = Peach.LoadData<TaskData>();
 
             // Daily tasks are rebuilt when the list is empty or was not refreshed today. The
             // update stamp is set so this runs at most once per day.
-            if (_taskDta.DailyTaskInfos.Count == 0 || _taskDta.IsTodayUpdate == false)
+            if (_taskData.DailyTaskInfos.Count == 0 || _taskData.IsTodayUpdate == false)
             {
-                CreateTask(TaskTabType.DailyTask, _taskDta.DailyTaskInfos);
-                _taskDta.LastUpdateTime.Value = (int)(ServerManager.ServerTime.NowStamp);
+                CreateTask(TaskTabType.DailyTask, _taskData.DailyTaskInfos);
+                _taskData.LastUpdateTime.Value = ServerManager.ServerTime.NowStamp;
             }
 
             // Achievements are created only once. After that, GetAward advances each chain in
             // place.
-            if (_taskDta.AchievementTaskInfos.Count == 0)
+            if (_taskData.AchievementTaskInfos.Count == 0)
             {
-                CreateTask(TaskTabType.Achievement, _taskDta.AchievementTaskInfos);
+                CreateTask(TaskTabType.Achievement, _taskData.AchievementTaskInfos);
             }
 
-            _taskDta.Save();
-            RegistrEvent();
+            _taskData.Save();
+            RegisterEvents();
         }
 
-        private void CreateTask(TaskTabType tabType, List<TaskInfo> source)
+        private void CreateTask(TaskTabType tabType, List<TaskInfo> taskInfos)
         {
-            source.Clear();
+            taskInfos.Clear();
             var list = Peach.GetCfg<Duties>().GetEntryList();
 
-            for (int count = 0; count < list.Count; count++)
+            for (int index = 0; index < list.Count; index++)
             {
-                var entry = list[count];
+                var entry = list[index];
                 if ((int)tabType != entry.TabType)
                 {
                     continue;
@@ -72,16 +72,16 @@ namespace Velrafen
                 taskInfo.taskId = entry.Id;
                 taskInfo.taskType = (TaskType)entry.TaskType;
                 taskInfo.targetCount = entry.TargetCount;
-                source.Add(taskInfo);
+                taskInfos.Add(taskInfo);
             }
         }
 
         /// <summary>
         /// 注册监听
         /// </summary>
-        private void RegistrEvent()
+        private void RegisterEvents()
         {
-            Peach.RegisterEvent("event_get_free_money", OngetFreeMoney);
+            Peach.RegisterEvent("event_get_free_money", OnGetFreeMoney);
             Peach.RegisterEvent("event_star_level_up", OnStarLevelUp);
             Peach.RegisterEvent("event_give_star_award", OnGiveStarAward);
             Peach.RegisterEvent("event_sign_in", OnSignIn);
@@ -91,7 +91,7 @@ namespace Velrafen
             Peach.RegisterEvent("event_get_real_money", OnGetRealMoney);
         }
 
-        private void OngetFreeMoney(EventArguments args)
+        private void OnGetFreeMoney(EventArguments args)
         {
             UpdateTask(TaskType.GetFreeMoney, 1);
         }
@@ -104,8 +104,8 @@ namespace Velrafen
         private void OnGiveStarAward(EventArguments args)
         {
             // Counts only when the event's second argument is false.
-            var isStarChanged = args.Get<bool>(1);
-            if (isStarChanged == false)
+            var isSystemSend = args.Get<bool>(1);
+            if (isSystemSend == false)
             {
                 UpdateTask(TaskType.GiveStarAward, 1);
             }
@@ -143,7 +143,7 @@ namespace Velrafen
         {
             // At most one matching unfinished task per list gets progress. Each loop breaks after
             // the first match.
-            foreach (var item in _taskDta.DailyTaskInfos)
+            foreach (var item in _taskData.DailyTaskInfos)
             {
                 if (item.taskType == taskType && item.IsFinished == false)
                 {
@@ -161,7 +161,7 @@ namespace Velrafen
                 }
             }
 
-            foreach (var item in _taskDta.AchievementTaskInfos)
+            foreach (var item in _taskData.AchievementTaskInfos)
             {
                 if (item.taskType == taskType && item.IsFinished == false)
                 {
@@ -178,7 +178,7 @@ namespace Velrafen
             }
 
             // Saves and publishes on every call, even when no task matched.
-            _taskDta.Save();
+            _taskData.Save();
             Peach.PublishEvent("event_task_update");
         }
 
@@ -189,7 +189,7 @@ namespace Velrafen
         /// <param name="tabType"></param>
         public void GetAward(int taskId, TaskTabType tabType)
         {
-            var taskInfo = _taskDta.GetTaskInfo(taskId, tabType);
+            var taskInfo = _taskData.GetTaskInfo(taskId, tabType);
             var taskType = taskInfo.taskType;
             // Marks the award as claimed before the reward popup and before any chain advance, and
             // saves at the end.
@@ -219,7 +219,7 @@ namespace Velrafen
                 }
             }
 
-            _taskDta.Save();
+            _taskData.Save();
             Peach.PublishEvent("event_task_update");
         }
     }

@@ -35,14 +35,14 @@ namespace Velrafen
             InitItems();
         }
 
-        private void RegistEvent()
+        private void RegisterEvents()
         {
             Peach.RegisterEvent("event_new_player_task_update", OnTaskUpdate);
             Peach.RegisterEvent("event_new_player_task_progress_update", OnTaskProgressUpdate);
             Peach.RegisterEvent("event_new_player_task_close", OnTaskClose);
         }
 
-        private void UnRegistEvent()
+        private void UnregisterEvents()
         {
             Peach.UnregisterEvent("event_new_player_task_update", OnTaskUpdate);
             Peach.UnregisterEvent("event_new_player_task_progress_update", OnTaskProgressUpdate);
@@ -88,7 +88,7 @@ namespace Velrafen
 
             // Events are registered when the page is created and unregistered when it closes, so
             // closed pages do not refresh.
-            RegistEvent();
+            RegisterEvents();
             _curSelectDay = Singleton.CSharpSingleton<NewPlayerTaskSystem>.Instance.CurrentDay;
             UpdatePage();
             UpdateScrollBarValue();
@@ -98,7 +98,7 @@ namespace Velrafen
         protected override void OnPageClose()
         {
             base.OnPageClose();
-            UnRegistEvent();
+            UnregisterEvents();
         }
 
         private void OnUpdate(int count)
@@ -119,7 +119,7 @@ namespace Velrafen
             int progress = Data.NewPlayerTaskData.Progress.Value;
             int maxProgress = NewPlayerTaskSystem.max_red_packet_progress;
             TxtRedPacketProgress.text = $"{progress}/{maxProgress}";
-            ImgRedPacketProgress.fillAmount = (float)(progress) / (float)(maxProgress);
+            ImgRedPacketProgress.fillAmount = (float)progress / maxProgress;
             // The red packet can be claimed only when progress is exactly at the cap.
             BtnGetRedPacket.interactable = progress == maxProgress;
         }
@@ -132,8 +132,7 @@ namespace Velrafen
 
         private void UpdateDayItems()
         {
-            UINewPlayerTaskDayItem[] items = DayItems;
-            foreach (UINewPlayerTaskDayItem item in items)
+            foreach (UINewPlayerTaskDayItem item in DayItems)
             {
                 item.SetSelected(item.Day == _curSelectDay);
             }

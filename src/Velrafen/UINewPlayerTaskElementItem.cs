@@ -28,7 +28,7 @@ namespace Velrafen
         private void Awake()
         {
             BtnGoto.onClick.AddListener(OnClickGoto);
-            BtnGetAward.onClick.AddListener(OnClicGetAward);
+            BtnGetAward.onClick.AddListener(OnClickGetAward);
         }
 
         public void UpdateState(Data.NewPlayerTaskElement element)
@@ -56,7 +56,7 @@ namespace Velrafen
         /// Passes only the task id, and the page supplies the selected day when the award is
         /// claimed.
         /// </summary>
-        private void OnClicGetAward()
+        private void OnClickGetAward()
         {
             GetAwardEvent?.Invoke(_element.taskId);
         }

@@ -38,7 +38,7 @@ namespace Velrafen
             base.OnPageCreate(args);
             // Stores the open time as the last page click, which is what the entry's tip check
             // reads.
-            SignInData.LastClickPageTime.Value = (int)ServerManager.ServerTime.NowStamp;
+            SignInData.LastClickPageTime.Value = ServerManager.ServerTime.NowStamp;
             UpdatePage();
             BtnClose.DelayShow();
         }
@@ -52,7 +52,7 @@ namespace Velrafen
         void UpdatePage()
         {
             var data = PlayerDataManager.Instance;
-            SignInInfo sininInfo = data.SignInInfo;
+            SignInInfo signInInfo = data.SignInInfo;
 
             for (int i = 0, length = SignInItems.Length; i < length; i++)
             {
@@ -60,13 +60,13 @@ namespace Velrafen
                 var curDay = i + 1;
                 // Only the day right after the last signed day can be signed, and only when the
                 // server allows sign-in.
-                var canSignIn = (curDay == sininInfo.AlreadySignInDay + 1 && sininInfo.CanSignIn);
+                var canSignIn = (curDay == signInInfo.AlreadySignInDay + 1 && signInInfo.CanSignIn);
                 item.Init(curDay,
-                          sininInfo.AlreadySignInDay >= curDay,
+                          signInInfo.AlreadySignInDay >= curDay,
                           canSignIn);
             }
 
-            BtnSignIn.interactable = sininInfo.CanSignIn;        
+            BtnSignIn.interactable = signInInfo.CanSignIn;        
         }
 
         void OnClickSignIn()
@@ -88,14 +88,14 @@ namespace Velrafen
 
             ServerManager.StartSignIn();
 
-            SignInInfo sigininInfo = data.SignInInfo;
+            SignInInfo signInInfo = data.SignInInfo;
             // Taken before the increment: the zero-based index of the day being signed, used for
             // the reward animation's end position.
-            var earnedIndex = sigininInfo.AlreadySignInDay;
+            var earnedIndex = signInInfo.AlreadySignInDay;
             // Local state is updated at once so the page redraws without waiting for the server.
-            sigininInfo.already_sign_in_day++;
-            sigininInfo.can_sign_in = 0;
-            data.UpdateSignInInfo(sigininInfo);
+            signInInfo.already_sign_in_day++;
+            signInInfo.can_sign_in = 0;
+            data.UpdateSignInInfo(signInInfo);
             UpdatePage();
 
             Peach.PublishEvent("event_sign_in");

@@ -59,10 +59,10 @@ namespace Velrafen
             // The gift entity is looked up by the current star's ID. A null element for an entry
             // means that gift is still locked for this star.
             var giftEntity = data.GetStarGiftEntity(StarData.ID.Value);
-            for (int count = 0; count < entryList.Count; count++)
+            for (int index = 0; index < entryList.Count; index++)
             {
-                var item = _items[count];
-                var entry = entryList[count];
+                var item = _items[index];
+                var entry = entryList[index];
                 var element = giftEntity.GetElement(entry.ID);
                 var giftCount = data.GetGiftCount(entry.ID);
                 item.Init(entry.ID, giftCount, element);
@@ -70,10 +70,10 @@ namespace Velrafen
 
             // The atlas loads asynchronously. Icons are applied only after Init has set each
             // item's icon name, so this call must come after the loop.
-            Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>("StarGift/Atlas/Atlas", OnAtlasloaded);
+            Peach.LoadAsync<UnityEngine.U2D.SpriteAtlas>("StarGift/Atlas/Atlas", OnAtlasLoaded);
         }
 
-        private void OnAtlasloaded(UnityEngine.U2D.SpriteAtlas atlas)
+        private void OnAtlasLoaded(UnityEngine.U2D.SpriteAtlas atlas)
         {
             foreach (var item in _items)
             {
@@ -87,10 +87,10 @@ namespace Velrafen
         /// </summary>
         private async void OnClickGiveGift(StarGiftElement element)
         {
-            var gitEntry = Peach.GetCfg<Gift>().GetGiftEntry(element.id);
-            var giftCount = StarGiftSystem.Instance.Data.GetGiftCount(gitEntry.ID);
+            var giftEntry = Peach.GetCfg<Gift>().GetGiftEntry(element.id);
+            var giftCount = StarGiftSystem.Instance.Data.GetGiftCount(giftEntry.ID);
 
-            if (gitEntry.IsFree == false && giftCount == 0)
+            if (giftEntry.IsFree == false && giftCount == 0)
             {
                 EventUtility.LogAdEvent("cus_ad_click_rv_mianfeidashang", "ad_common");
                 // If the ad fails or is skipped, nothing is given and the page stays open.

@@ -38,7 +38,7 @@ namespace Velrafen
             BtnClose.onClick.AddListener(Close);
             foreach (var item in TabItems)
             {
-                item.ClickEvent += OnClicklTab;
+                item.ClickEvent += OnClickTab;
             }
         }
 
@@ -80,10 +80,10 @@ namespace Velrafen
             source.Sort(CompareTaskInfo);
             PrepareTaskItems(source.Count);
 
-            for (int count = 0; count < source.Count; count++)
+            for (int index = 0; index < source.Count; index++)
             {
-                var taskInfo = source[count];
-                var item = _taskItemCaches[count];
+                var taskInfo = source[index];
+                var item = _taskItemCaches[index];
                 item.Init(taskInfo);
             }
         }
@@ -130,7 +130,7 @@ namespace Velrafen
             ScrollRect.verticalScrollbar.value = 1;
         }
 
-        private void OnClicklTab(TaskTabType tabType)
+        private void OnClickTab(TaskTabType tabType)
         {
             if (_curTabType == tabType)
             {

@@ -31,7 +31,7 @@ namespace Velrafen
         private void Awake()
         {
             BtnGoto.onClick.AddListener(OnClickGoto);
-            BtnGetAward.onClick.AddListener(OnClicGetAward);
+            BtnGetAward.onClick.AddListener(OnClickGetAward);
         }
 
         public void Init(TaskInfo taskInfo)
@@ -56,7 +56,7 @@ namespace Velrafen
             GoToEvent?.Invoke(_taskInfo.taskType);
         }
 
-        private void OnClicGetAward()
+        private void OnClickGetAward()
         {
             GetAwardEvent?.Invoke(_taskInfo.taskId);
         }

@@ -25,7 +25,7 @@ namespace Velrafen.Data
             get{
                 var now = ServerManager.ServerTime.Now;
                 var lastTime = LastRvTime.Value.UnixTimeStampToDateTime();
-                return (now - lastTime).TotalSeconds < 5;
+                return (now - lastTime).TotalSeconds < Consts.rv_interval;
             }
         }
 
