@@ -20,7 +20,7 @@ namespace Velrafen
         SpriteAtlas _atlasIcon = null;
         SpriteAtlas _atlasUI = null;
         SpriteAtlas _atlasBG = null;
-        bool isCompelete = false;
+        bool isComplete = false;
 
         public void Init()
         {
@@ -36,12 +36,12 @@ namespace Velrafen
             _atlasIcon = await Peach.LoadAsync<SpriteAtlas>(iconPath);
             _atlasUI = await Peach.LoadAsync<SpriteAtlas>(uiPath);
             _atlasBG = await Peach.LoadAsync<SpriteAtlas>(bgPath);
-            isCompelete = true;
+            isComplete = true;
         }
 
         public Sprite GetSprite(Type type, string name)
         {      
-            if (!isCompelete) { return null; }
+            if (!isComplete) { return null; }
 
             switch (type)
             {

@@ -58,8 +58,7 @@ namespace Velrafen
 
         public async UniTask GetInfo()
         {
-            BonusInfoResponse bonusInfo = await ServerManager.GetBonusInfo();
-            _bonusInfo = bonusInfo;
+            _bonusInfo = await ServerManager.GetBonusInfo();
             // Nothing is cached when no info came; a page already cached is replaced.
             if (_bonusInfo != null)
                 _playerInfoDict[_bonusInfo.today_qualification.current_page] = _bonusInfo.today_qualification;
@@ -92,9 +91,9 @@ namespace Velrafen
             BounsWithdrawErrorCode errorCode = (BounsWithdrawErrorCode)await ServerManager.BonusWithdraw();
             // 0 means success, and status then becomes 2. Any other code leaves the state as it
             // was.
-            if (errorCode == 0)
+            if (errorCode == BounsWithdrawErrorCode.Success)
             {
-                _bonusInfo.status = 2;
+                _bonusInfo.status = (int)BonusStatus.HasGet;
             }
             else
             {

@@ -63,13 +63,13 @@ namespace Velrafen
 
         public void OnPointerExit(PointerEventData eventData)
         {
-            FuctionOff();
+            FunctionOff();
             _animation.Play("dianji4");
         }
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            FuctionOff();
+            FunctionOff();
             _animation.Play("dianji4");
             Debug.Log("抬起1");
         }
@@ -132,13 +132,13 @@ namespace Velrafen
              }
         }
 
-        private void FuctionOn()
+        private void FunctionOn()
         {
         }
         /// <summary>
         /// Clears the hold state and puts the repeat interval back to its starting 1 second.
         /// </summary>
-        private void FuctionOff()
+        private void FunctionOff()
         {
             _isButtonDown = false;
             _timer = 0;

@@ -53,7 +53,7 @@ namespace Velrafen
             BtnHelp.onClick.AddListener(OnClickHelp);
 
             BtnClose.onClick.AddListener(Close);
-            BtnlastPage.onClick.AddListener(OnCLickLastPage);
+            BtnlastPage.onClick.AddListener(OnClickLastPage);
             BtnNextPage.onClick.AddListener(OnClickNextPage);
         }
 
@@ -216,7 +216,7 @@ namespace Velrafen
 
         // 排行榜
         // 上一页
-        void OnCLickLastPage()
+        void OnClickLastPage()
         {
             // Page numbers are 1-based; page 1 is the lower bound.
             if (_curPage > 1)

@@ -155,14 +155,14 @@ namespace Velrafen.Ads
             // wait at once.
             _adRewardResult = AdRewardResultType.Waiting;
             DateTime lastTime = ServerManager.ServerTime.Now;
-            var sdkBridgeManger = SdkBridgeManager.Instance;
-            if (sdkBridgeManger.IsReady(placement, adsInfo[placement]))
+            var sdkBridgeManager = SdkBridgeManager.Instance;
+            if (sdkBridgeManager.IsReady(placement, adsInfo[placement]))
             {
-                sdkBridgeManger.ShowAd(placement, adsInfo[placement]);
+                sdkBridgeManager.ShowAd(placement, adsInfo[placement]);
             }
-            else if (sdkBridgeManger.IsReady(AD_INTERSTITIAL, adsInfo[AD_INTERSTITIAL]))
+            else if (sdkBridgeManager.IsReady(AD_INTERSTITIAL, adsInfo[AD_INTERSTITIAL]))
             {
-                sdkBridgeManger.ShowAd(AD_INTERSTITIAL, adsInfo[AD_INTERSTITIAL]);
+                sdkBridgeManager.ShowAd(AD_INTERSTITIAL, adsInfo[AD_INTERSTITIAL]);
             }
             else
             {
@@ -284,7 +284,7 @@ namespace Velrafen.Ads
         /// </summary>
         private async void UpdateRewardVideoData()
         {
-            RewardVideoData.LastRvTime.Value = (int)ServerManager.ServerTime.NowStamp;
+            RewardVideoData.LastRvTime.Value = ServerManager.ServerTime.NowStamp;
             var rewardVideoInfo = await ServerManager.RewardVideoPost();
             PlayerDataManager.Instance.UpdateRewardVideoInfo(rewardVideoInfo);
         }
