@@ -92,8 +92,7 @@ namespace ObtaBex
         /// </summary>
         public static string GetNumberWithDot(float number,bool showFloatValue = false)
          {
-             string decimalString = string.Format("{0:0.00}",number);
-             return decimalString;
+             return string.Format("{0:0.00}",number);
          }
          public static string GetMd5Hash(string input)
          {
@@ -189,9 +188,9 @@ namespace ObtaBex
         {
             // Reads Settings.Secure ANDROID_ID through JNI using the current activity's
             // ContentResolver.
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currenActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject contentResolver = currenActivity.Call<AndroidJavaObject>("getContentResolver");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
             AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
             string androidID = secure.CallStatic<string>("getString", contentResolver, "android_id");
             Debug.Log("[EQ]Android id " + androidID);

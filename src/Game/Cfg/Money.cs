@@ -322,22 +322,22 @@ namespace Game.Cfg
 			}
 		}		
 
-        public PromotionEntry GetPromotionEntry(int id,int leve)
+        public PromotionEntry GetPromotionEntry(int id,int number)
 		{
-			return _entryList.Find(Temp => Temp.ID == id && Temp.Number == leve );
+			return _entryList.Find(Temp => Temp.ID == id && Temp.Number == number );
         }
 
 		public int PromotCount(int id)
         {
-			int k = 0;
+			int count = 0;
 			for (int j = 0; j < _entryList.Count; j++)
             {
 				if (_entryList[j].ID == id)
 				{
-					k++;
+					count++;
 				}
 			}
-			return k;
+			return count;
         }
 
 

@@ -97,10 +97,10 @@ namespace System.Collections.Generic
         /// 默认用;分割
         /// </summary>
         /// <param name="list"></param>
-        /// <param name="seperate"></param>
+        /// <param name="separator"></param>
         /// <typeparam name="T"></typeparam>
         /// <returns></returns>
-        public static string ForEachToString<T>(this IList<T> list, string seperate = ";")
+        public static string ForEachToString<T>(this IList<T> list, string separator = ";")
         {
             if (list.Count == 0)
             {
@@ -112,12 +112,12 @@ namespace System.Collections.Generic
             {
                 // The ToString result is discarded; only the Append takes effect.
                 sb.Append(item).ToString();
-                sb.Append(seperate);
+                sb.Append(separator);
             }
 
             // A null separator appends nothing, so nothing is removed.
-            int seperateLength = seperate == null ? 0 : seperate.Length;
-            return sb.Remove(sb.Length - seperateLength, seperateLength).ToString();
+            int separatorLength = separator == null ? 0 : separator.Length;
+            return sb.Remove(sb.Length - separatorLength, separatorLength).ToString();
         }
         
         /// <summary>
@@ -125,9 +125,9 @@ namespace System.Collections.Generic
         /// </summary>
         public static bool Contains<T>(this IEnumerable<T> ts,T item)
         {
-            foreach (var array in ts)
+            foreach (var element in ts)
             {
-                if (array.Equals(item))
+                if (element.Equals(item))
                 {
                     return true;
                 }
@@ -141,11 +141,11 @@ namespace System.Collections.Generic
         /// </summary>
         public static T Find<T>(this IEnumerable<T> ts,Func<T,bool> func)
         {
-            foreach (var array in ts)
+            foreach (var element in ts)
             {
-                if (func(array))
+                if (func(element))
                 {
-                    return array;
+                    return element;
                 }
             }
             return default(T);
