@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class GameManager : MonoSingleton<GameManager>
 {
-    public void InIt()
+    public void Init()
     {
         Debug.Log("初始化");
         SdkBridgeManager.Instance.RegisterAdsBridge(new ArrowAdsSDKBridge());

@@ -7,7 +7,7 @@ public class Main : MonoBehaviour
 {
     private void Awake()
     {
-        GameManager.Instance.InIt();
+        GameManager.Instance.Init();
     }
 
     /// <summary>

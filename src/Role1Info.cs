@@ -115,10 +115,10 @@ public class Role1Info : MonoBehaviour
 
     private void UnlockBtnOnClick()
     {
-        FigureManager.Instance.FigurtAction?.Invoke();
+        FigureManager.Instance.FigureAction?.Invoke();
         Debug.Log("解锁新主播");
         // Unlocking during tutorial step 0 moves the guide to step 1 and closes the streamer page;
-        // at any other step only FigurtAction runs.
+        // at any other step only FigureAction runs.
         if (GuideData.Step.Value == 0)
         {
             GuideData.Step.Value = 1;

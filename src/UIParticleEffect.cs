@@ -75,7 +75,7 @@ public class UIParticleEffect : MonoBehaviour
 
 
     /// <summary>
-    /// Playing is tracked by _ani, the running collect coroutine, so BoombToCollectCurrency ignores
+    /// Playing is tracked by _ani, the running collect coroutine, so BoomToCollectCurrency ignores
     /// a call while a run is in flight.
     /// </summary>
     public bool IsPlaying { get { return _ani != null; } }
@@ -149,7 +149,7 @@ public class UIParticleEffect : MonoBehaviour
         }
     }
 
-    public void BoombToCollectCurrency(int awardCount)
+    public void BoomToCollectCurrency(int awardCount)
     {
         if (IsPlaying)
         {
@@ -165,7 +165,7 @@ public class UIParticleEffect : MonoBehaviour
         // Clamp only sets the wait time; every preloaded icon flies whatever the award count.
         _coinCount = Mathf.Clamp(Count, MinIcon, MaxIcon);
         // No effect starts when ResPath is empty.
-        _ani = StartCoroutine(_BoombToCollectCurrency(_coinCount, EndPos));
+        _ani = StartCoroutine(_BoomToCollectCurrency(_coinCount, EndPos));
     }
     public void StopAni()
     {
@@ -185,7 +185,7 @@ public class UIParticleEffect : MonoBehaviour
     /// <summary>
     /// The callback runs after the longest possible flight time, once every icon has landed.
     /// </summary>
-    IEnumerator _BoombToCollectCurrency(int count, Vector3 to)
+    IEnumerator _BoomToCollectCurrency(int count, Vector3 to)
     {
         if (WaitTime > 0)
         {
@@ -253,7 +253,7 @@ public class UIParticleEffect : MonoBehaviour
         Vector3 controlPoint = new Vector3(Screen.width * step, Screen.height / 2, 0);
         controlPoint = PageManager.Instance.UICamera.ScreenToWorldPoint(controlPoint);
 
-        Vector3[] vecList = BezierUtils.GetBeizerList(from, controlPoint, to, SegmentNum);
+        Vector3[] vecList = BezierUtils.GetBezierList(from, controlPoint, to, SegmentNum);
         // Each of the SegmentNum segments takes an equal share of timeTotal; for example, 1 second
         // over 15 segments is about 0.067 seconds each.
         var segmentTime = timeTotal / (SegmentNum);
@@ -263,7 +263,7 @@ public class UIParticleEffect : MonoBehaviour
 
         obj.gameObject.SetActive(true);
 
-        obj.transform.Find("icon").GetComponent<Image>().sprite = AltasManager.Instance.GetSprite(Type.UI, ScriptsName);
+        obj.transform.Find("icon").GetComponent<Image>().sprite = AtlasManager.Instance.GetSprite(Type.UI, ScriptsName);
         obj.transform.Find("icon").GetComponent<Image>().SetNativeSize();
         obj.transform.DOLocalRotate(new Vector3(0, 0, UnityEngine.Random.Range(-180, 180)), timeTotal, RotateMode.Fast).SetEase(Ease.Linear);
 

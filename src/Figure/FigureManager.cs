@@ -30,7 +30,7 @@ namespace Figure
         private Promotion promotion;
         public int ItemType { get; set; }
         public ItemDate ShowItem { get; set; }
-        public Action FigurtAction;
+        public Action FigureAction;
         public void Init()
         {
             ConfigInit();
@@ -133,7 +133,7 @@ namespace Figure
         /// Sums income over unlocked performers only, as a decimal string. With none unlocked the
         /// result is "0".
         /// </summary>
-        public string AddMyGoid()
+        public string GetTotalIncome()
         {
             string income = "0";
             for (int i = 0; i < useItemDate.useItemDateList.Count; i++)
@@ -236,7 +236,7 @@ namespace Figure
         /// </summary>
         /// <param name="id"></param>
         /// <param name="isVideo"></param>
-        public void TtemUpgrade(int id, bool isVideo)
+        public void ItemUpgrade(int id, bool isVideo)
         {
             ItemLevel itemLevel;
             RolesEntry rolesEntry = roles.getRolesEntry(id, 1);
@@ -333,7 +333,7 @@ namespace Figure
         }
 
         //做升级
-        public void ItemAddGoid(int id, int gold)
+        public void ItemAddGold(int id, int gold)
         {
             ItemDate itemDate = GetItemDate(id);
             itemDate.mAddGoid = MoneyAdd(itemDate.mAddGoid, gold.ToString(), true).ToString();

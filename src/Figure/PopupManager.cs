@@ -65,7 +65,7 @@ namespace Figure
         public Transform GetTrs(FlyType type) {
             return trsPosDic[type];
         }
-        public void StartFlay(Vector3 pos, FlyType type)
+        public void StartFly(Vector3 pos, FlyType type)
         {
             PFramework.Peach.PublishEvent("event_fly", pos, type);
         }
@@ -81,7 +81,7 @@ namespace Figure
 
             fansLevel = fansLevel <= fans.EntryNum(Velrafen.StarData.ID.Value)? fansLevel:fans.EntryNum(Velrafen.StarData.ID.Value);
             if (fansLevel < 1) { fansLevel = 1; }
-            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansRntry(Velrafen.StarData.ID.Value, fansLevel);
+            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansEntry(Velrafen.StarData.ID.Value, fansLevel);
             Peach.OpenPageAsyncForget("Support/Prefab/Support", type, fansEntry);
         }
 
@@ -91,7 +91,7 @@ namespace Figure
         /// <param name="type"></param>
         public void OpenSupport(PopType type,int level)
         {
-            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansRntry(Velrafen.StarData.ID.Value, level);
+            FansEntry fansEntry = Peach.GetCfg<Fans>().GetFansEntry(Velrafen.StarData.ID.Value, level);
             Peach.OpenPageAsyncForget("Support/Prefab/Support", type, fansEntry);
         }
         /// <summary>
@@ -170,7 +170,7 @@ namespace Figure
             return res;
         }
 
-        public void DoSclceAnim(GameObject go)
+        public void DoScaleAnim(GameObject go)
         {
             // The popup starts at 0.8 scale and tweens to 1.1 over 0.2s, then snaps to 1 when
             // done.
@@ -181,7 +181,7 @@ namespace Figure
             });
         }
 
-        public void DoSclceAnimBeak(GameObject go, System.Action action = null)
+        public void DoScaleAnimBack(GameObject go, System.Action action = null)
         {
             go.transform.DOScale(Vector3.zero, 0.5f).OnComplete(() =>
             {

@@ -56,11 +56,11 @@ namespace FigureMessage
             thisBtn = this.GetComponent<Button>();
             thisBtn.onClick.AddListener(ItemOnClick);
             unlockBtn.onClick.AddListener(UnlockBtnOnClick);
-            // Only the first item to run Init is bound to FigurtAction, and later items do not
+            // Only the first item to run Init is bound to FigureAction, and later items do not
             // replace it.
-            if(FigureManager.Instance.FigurtAction == null)
+            if(FigureManager.Instance.FigureAction == null)
             {
-                FigureManager.Instance.FigurtAction = UnlockBtnOnClick;
+                FigureManager.Instance.FigureAction = UnlockBtnOnClick;
             }
         }
         public void SetData(Figure.ItemDate itemData,int itemIndex , int row,int column)

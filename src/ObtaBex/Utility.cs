@@ -59,14 +59,14 @@ namespace ObtaBex
         /// <param name="s">加密前字符串内容</param>
         public static string Base64Encode(string s)
         {
-            // Encodes as UTF-8 first so non-ASCII text round-trips through Base64Dncode.
+            // Encodes as UTF-8 first so non-ASCII text round-trips through Base64Decode.
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
         }
         /// <summary>
         /// Base64解密
         /// </summary>
         /// <param name="s">解密后字符串内容</param>
-        public static string Base64Dncode(string s)
+        public static string Base64Decode(string s)
         {
             // Throws FormatException when the input is not valid Base64.
             byte[] b = Convert.FromBase64String(s);

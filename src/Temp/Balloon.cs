@@ -94,9 +94,9 @@ namespace Temp
         private void QiQiuShow(Transform transform)
         {
             RectTransform rect = transform.GetComponent<RectTransform>();
-            // The amount shown is recomputed on click, so the payout can differ if AddMyGoid
+            // The amount shown is recomputed on click, so the payout can differ if GetTotalIncome
             // changed meanwhile.
-            string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), PlayerDataManager.Instance.gameSetting.FreeMoneyTime.ToString(), true).ToString();
+            string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), PlayerDataManager.Instance.gameSetting.FreeMoneyTime.ToString(), true).ToString();
             TextMeshProUGUI text = transform.GetChild(1).GetComponent<TextMeshProUGUI>();
             if(transform.childCount > 2)
             {
@@ -132,10 +132,10 @@ namespace Temp
         void QiQiuBtnOnClick()
         {
             qiQiuBtn.transform.gameObject.SetActive(false);
-            string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), PlayerDataManager.Instance.gameSetting.FreeMoneyTime.ToString(), true).ToString();
+            string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), PlayerDataManager.Instance.gameSetting.FreeMoneyTime.ToString(), true).ToString();
             FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin, false);
             Peach.PublishEvent("event_get_free_money");
-            PopupManager.Instance.StartFlay(qiQiuBtn.transform.position, FlyType.money);
+            PopupManager.Instance.StartFly(qiQiuBtn.transform.position, FlyType.money);
             Debug.Log("=======金币加成功");
             EventUtility.LogEvent("cus_rvhongbao_click");
         }
@@ -146,10 +146,10 @@ namespace Temp
             {
                 // The video reward passes RVMoneyNum times the FreeMoneyTime that the free balloon
                 // uses.
-                string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), (PlayerDataManager.Instance.gameSetting.RVMoneyNum * PlayerDataManager.Instance.gameSetting.FreeMoneyTime).ToString(), true).ToString();
+                string coin = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), (PlayerDataManager.Instance.gameSetting.RVMoneyNum * PlayerDataManager.Instance.gameSetting.FreeMoneyTime).ToString(), true).ToString();
                 FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, coin, false);
                 Peach.PublishEvent("event_get_free_money");
-                PopupManager.Instance.StartFlay(qiQiuVideoBtn.transform.position, FlyType.money);
+                PopupManager.Instance.StartFly(qiQiuVideoBtn.transform.position, FlyType.money);
                 qiQiuVideoBtn.transform.gameObject.SetActive(false);
                 EventUtility.LogEvent("cus_rvhongbao_click");
                 EventUtility.LogEvent("cus_ad_view_rv_nocoin");
@@ -170,7 +170,7 @@ namespace Temp
             // Event argument 0 is the start world position and argument 1 is the FlyType.
             uiParticleMove.ScriptsName = PopupManager.Instance.GetFlyName(args.Get<FlyType>(1));
             uiParticleMove.SetPos(args.Get<Vector3>(0), PopupManager.Instance.GetTrs(args.Get<FlyType>(1)).position, true);
-            uiParticleMove.BoombToCollectCurrency(5);
+            uiParticleMove.BoomToCollectCurrency(5);
         }
     }
 }

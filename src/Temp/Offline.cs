@@ -27,7 +27,7 @@ namespace Temp
 
         protected override void OnPageAwake()
         {
-            PopupManager.Instance.DoSclceAnim(this.panrt);
+            PopupManager.Instance.DoScaleAnim(this.panrt);
             VideoBtn.onClick.AddListener(VideoBtnOnClick);
             CloseBtn.onClick.AddListener(CloseBtnOnClick);
             // The close button only appears after gameSetting.CloseShow, so the player sees the
@@ -59,7 +59,7 @@ namespace Temp
             int time = (int)OfflineDate.SpanTime;
             // The base payout is worked out once here and kept as a string; both buttons pay from
             // this stored value.
-            moneyNum = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid(), time.ToString(), true).ToString();
+            moneyNum = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), time.ToString(), true).ToString();
             Debug.Log(moneyNum + "monerynum");
             moneyText.text = FigureManager.Instance.ToMoneyShowStr(moneyNum);
             videoText.text = PlayerDataManager.Instance.gameSetting.LostMoney + "倍奖励";
@@ -76,7 +76,7 @@ namespace Temp
             {
                 var value = FigureManager.Instance.MoneyTake(moneyNum, PlayerDataManager.Instance.gameSetting.LostMoney.ToString(), true);
                 FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, value.ToString(), false);
-                PopupManager.Instance.StartFlay(VideoBtn.transform.position, FlyType.money);
+                PopupManager.Instance.StartFly(VideoBtn.transform.position, FlyType.money);
                 // Both claim paths stamp the server time and save, which marks the offline reward
                 // as taken; skipping either step would let the same span be paid again.
                 OfflineDate.LastClickPageTime.Value = (int)ServerManager.ServerTime.NowStamp;
@@ -93,7 +93,7 @@ namespace Temp
             Debug.Log("关闭按钮领取成功");
             // Pays the unmultiplied amount without any ad.
             FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneyNum, false);
-            PopupManager.Instance.StartFlay(CloseBtn.transform.position, FlyType.money);
+            PopupManager.Instance.StartFly(CloseBtn.transform.position, FlyType.money);
             OfflineDate.LastClickPageTime.Value = (int)ServerManager.ServerTime.NowStamp;
             PlayerDataManager.Instance.offlineDate.Save();
             Close();

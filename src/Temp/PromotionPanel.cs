@@ -29,7 +29,7 @@ namespace Temp
 
 		protected override void OnPageAwake()
 		{
-			PopupManager.Instance.DoSclceAnim(Panrt);
+			PopupManager.Instance.DoScaleAnim(Panrt);
 			promotion = PFramework.Peach.GetCfg<Promotion>();
 			// The entry is looked up by the current item and its level count, so it must be read
 			// before VideoOnClick resets the level.
@@ -58,7 +58,7 @@ namespace Temp
 				Close();
 				closeBtn.onClick.RemoveAllListeners();
 				AdsManager.Instance.RemoveAD(true);
-				AdsManager.Instance.ShowInstansClose();
+				AdsManager.Instance.ShowCloseInterstitial();
 			});
 
 			AdsManager.Instance.ShowNativeAd("ad_nativebottom");
@@ -83,10 +83,10 @@ namespace Temp
 		}
 		private void VideoOnClick(bool IsVideo)
 		{
-			// Level is set to 1 before the upgrade call; the order matters because TtemUpgrade
+			// Level is set to 1 before the upgrade call; the order matters because ItemUpgrade
 			// runs on the reset level.
 			FigureManager.Instance.GetItemDate(StarData.ID.Value).mLevel = 1;
-			FigureManager.Instance.TtemUpgrade(StarData.ID.Value, IsVideo);
+			FigureManager.Instance.ItemUpgrade(StarData.ID.Value, IsVideo);
 			FigureManager.Instance.Save();
 			Close();
 			Peach.PublishEvent("event_promotion_succer");

@@ -95,13 +95,13 @@ namespace Temp
 			this.numText.text = redNum.ToString();
 			if (isNum)
 			{
-				PopupManager.Instance.DoSclceAnim(this.panrtNum);
+				PopupManager.Instance.DoScaleAnim(this.panrtNum);
 				OpenPacket(false);
 				numCloseBtn.gameObject.SetActive(true);
 			}
 			else
 			{
-				PopupManager.Instance.DoSclceAnim(this.panrtRed);
+				PopupManager.Instance.DoScaleAnim(this.panrtRed);
 				Peach.Delay(PlayerDataManager.Instance.gameSetting.CloseShow,
 				() =>
 				{
@@ -142,7 +142,7 @@ namespace Temp
 		{
 			AdsManager.Instance.RemoveAD(true);
 			this.transform.Find("BG").gameObject.SetActive(false);
-			PopupManager.Instance.DoSclceAnimBeak(gameObject, () => { Close(); });
+			PopupManager.Instance.DoScaleAnimBack(gameObject, () => { Close(); });
 		}
 		private async void Reward()
 		{
@@ -157,7 +157,7 @@ namespace Temp
 			this.panrtRed.SetActive(false);
 			this.panrtNum.SetActive(true);
 			numCloseBtn.gameObject.SetActive(true);
-			PopupManager.Instance.DoSclceAnim(this.panrtNum);
+			PopupManager.Instance.DoScaleAnim(this.panrtNum);
 			int min = boxEntry.MinxReward;
 			int max = boxEntry.MaxReward;
 			// Integer Random.Range excludes max, so the roll is MinxReward to MaxReward - 1.
@@ -198,7 +198,7 @@ namespace Temp
 			PlayerDataManager.Instance.RedPacketInfo.current_progress = progressResponse.current_progress;
 			PlayerDataManager.Instance.RedPacketInfo.red_packet_tickets = progressResponse.red_packet_tickets;
 
-			PopupManager.Instance.StartFlay(Vector3.zero, FlyType.Red);
+			PopupManager.Instance.StartFly(Vector3.zero, FlyType.Red);
 			Peach.PlaySound("Audio/GetMoney");
 			Peach.PublishEvent("event_redpacket_update");
 			Debug.Log("红包打开成功");

@@ -35,7 +35,7 @@ namespace Temp
         /// </summary>
         protected override void OnPageAwake()
         {
-            PopupManager.Instance.DoSclceAnim(panrt);
+            PopupManager.Instance.DoScaleAnim(panrt);
             videoBtn.onClick.AddListener(VideoOnClick);
             closeBtn.onClick.AddListener(CloseBtnOnClick);
             videoImage = videoBtn.transform.GetComponent<Image>();
@@ -114,7 +114,7 @@ namespace Temp
                 case GiftType.Money:
                     // The shown amount is worked out the same way as the payout in
                     // VideoSuccessFanGiftBag, so the text matches what is credited.
-                    string moneys = FigureManager.Instance.MoneyTake((FigureManager.Instance.GetItemDate(entry.ID).mAddGoid).ToString(), (entry.Content).ToString(), true).ToString();
+                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetItemDate(entry.ID).mAddGoid, (entry.Content).ToString(), true).ToString();
                     string moneyShow = FigureManager.Instance.ToMoneyShowStr(moneys);
                     tipText.text = string.Format(GiftEntry.Tip, moneyShow);
                     break;
@@ -132,11 +132,11 @@ namespace Temp
             icon.sprite = PopupManager.Instance.GetSprite("cp_tb");
             icon.SetNativeSize();
             int moneyTime = PlayerDataManager.Instance.gameSetting.MoneyTime;
-            Debug.Log(moneyTime + "=====" + FigureManager.Instance.AddMyGoid());
+            Debug.Log(moneyTime + "=====" + FigureManager.Instance.GetTotalIncome());
             // The same MoneyTime-based figure is recomputed in VideoSuccessMoney at payout;
-            // AddMyGoid may change between display and claim, so the two can differ.
-            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid(), moneyTime.ToString(), true).ToString();
-            Debug.Log(moneyTime + "=====" + FigureManager.Instance.AddMyGoid()+"=="+moneys);
+            // GetTotalIncome may change between display and claim, so the two can differ.
+            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), moneyTime.ToString(), true).ToString();
+            Debug.Log(moneyTime + "=====" + FigureManager.Instance.GetTotalIncome()+"=="+moneys);
             string moneyShow = FigureManager.Instance.ToMoneyShowStr(moneys);
             tipText.text = string.Format("获得免费金币{0}钞票", moneyShow);
         }
@@ -150,7 +150,7 @@ namespace Temp
             tipText.text = "恭喜获得大量宝箱进度";
             // Box progress flies as soon as the popup opens; VideoSuccessRed credits nothing after
             // the video.
-            PopupManager.Instance.StartFlay(icon.transform.position, FlyType.Red);
+            PopupManager.Instance.StartFly(icon.transform.position, FlyType.Red);
         }
 
         public void VideoOnClick()
@@ -190,11 +190,11 @@ namespace Temp
                 if (await AdsManager.Instance.ShowAd("ad_interstitial"))
                 {
                     int closeMoney = PlayerDataManager.Instance.gameSetting.CloseMoney;
-                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), closeMoney.ToString(), true).ToString();
+                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), closeMoney.ToString(), true).ToString();
                     FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
                     Peach.PublishEvent("event_get_free_money");
                     EventUtility.LogEvent("cus_ad_click_rv_nocoin");
-                    PopupManager.Instance.StartFlay(icon.transform.position, FlyType.money);
+                    PopupManager.Instance.StartFly(icon.transform.position, FlyType.money);
                     EventUtility.LogEvent("cus_closemoney");
                 }
                 Close();
@@ -225,15 +225,15 @@ namespace Temp
                 case GiftType.Fs:
                     FigureManager.Instance.ItemAddLevel(entry.ID, entry.Content);
                     Peach.PublishEvent("event_star_income_chagne");
-                    PopupManager.Instance.StartFlay(icon.transform.position, FlyType.Level);
+                    PopupManager.Instance.StartFly(icon.transform.position, FlyType.Level);
                     EventUtility.LogEvent("cus_ad_click_rv_fensilibao");
                     break;
                 case GiftType.Money:
-                    string moneys = FigureManager.Instance.MoneyTake((FigureManager.Instance.GetItemDate(entry.ID).mAddGoid).ToString(), (entry.Content).ToString(), true).ToString();
+                    string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetItemDate(entry.ID).mAddGoid, (entry.Content).ToString(), true).ToString();
                     FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
                     Peach.PublishEvent("event_get_free_money");
                     EventUtility.LogEvent("cus_ad_click_rv_nocoin");
-                    PopupManager.Instance.StartFlay(icon.transform.position, FlyType.money);
+                    PopupManager.Instance.StartFly(icon.transform.position, FlyType.money);
                     Debug.Log("更新事件");
                     break;
                 case GiftType.Gift:
@@ -249,11 +249,11 @@ namespace Temp
         private void VideoSuccessMoney()
         {
             int moneyTime = PlayerDataManager.Instance.gameSetting.MoneyTime;                     
-            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.AddMyGoid().ToString(), moneyTime.ToString(), true).ToString();
+            string moneys = FigureManager.Instance.MoneyTake(FigureManager.Instance.GetTotalIncome(), moneyTime.ToString(), true).ToString();
             FigureManager.Instance.MoneyAdd(PlayerDataManager.Instance.moneyData.Money, moneys, false);
             Peach.PublishEvent("event_get_free_money");
             EventUtility.LogEvent("cus_ad_click_rv_nocoin");
-            PopupManager.Instance.StartFlay(icon.transform.position, FlyType.money);
+            PopupManager.Instance.StartFly(icon.transform.position, FlyType.money);
             Close();
         }
 

@@ -86,12 +86,12 @@ namespace Velrafen
             _bonusInfo.has_get_qualification = 1;
             await ServerManager.BonusGetQualification();
         }
-        public async UniTask<BounsWithdrawErrorCode> BounsWithdraw()
+        public async UniTask<BonusWithdrawErrorCode> BonusWithdraw()
         {
-            BounsWithdrawErrorCode errorCode = (BounsWithdrawErrorCode)await ServerManager.BonusWithdraw();
+            BonusWithdrawErrorCode errorCode = (BonusWithdrawErrorCode)await ServerManager.BonusWithdraw();
             // 0 means success, and status then becomes 2. Any other code leaves the state as it
             // was.
-            if (errorCode == BounsWithdrawErrorCode.Success)
+            if (errorCode == BonusWithdrawErrorCode.Success)
             {
                 _bonusInfo.status = (int)BonusStatus.HasGet;
             }

@@ -27,7 +27,7 @@ namespace Velrafen
             _uiGuide = GameObject.FindGameObjectWithTag("Guide").GetComponent<UIGuide>();
             if (trans != null)
             {
-                _uiGuide.AddTrasform(trans, guide);
+                _uiGuide.AddTransform(trans, guide);
             }
 
             if (guide != GuideType.Null)

@@ -44,7 +44,7 @@ namespace Velrafen
             Singleton.CSharpSingleton<NewPlayerTaskSystem>.Instance.Init();
             Singleton.CSharpSingleton<StarGiftSystem>.Instance.Init();
             Singleton.CSharpSingleton<TaskSystem>.Instance.Init();
-            Singleton.CSharpSingleton<AltasManager>.Instance.Init();
+            Singleton.CSharpSingleton<AtlasManager>.Instance.Init();
 
             // MoneyData is loaded after the systems above, so moneyData is still null while they
             // initialize.

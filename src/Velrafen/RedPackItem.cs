@@ -106,7 +106,7 @@ namespace Velrafen
             // red-packet box instead.
             if (_status == 2)
             {
-                WithfrawalData data = new WithfrawalData { money = money, id = id };
+                WithdrawalData data = new WithdrawalData { money = money, id = id };
                 Peach.OpenPageAsyncForget("StageRedPack/Prefabs/UIMoney", data);
             }
             else

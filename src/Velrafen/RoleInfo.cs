@@ -13,7 +13,7 @@ namespace Velrafen
     public class RoleInfo
     {
         private Game.Cfg.Gift _gift;
-        public List<Buff> buffLsit = new List<Buff>();
+        public List<Buff> buffList = new List<Buff>();
         
         public int _ID;
         private int _lv;
@@ -75,7 +75,7 @@ namespace Velrafen
             // The last three gift entries get no buff.
             for (int i = 0; i < _gift.GetEntryCount() - 3; i++)
             {
-                buffLsit.Add(new Buff(_gift.GetEntryByIndex(i)));
+                buffList.Add(new Buff(_gift.GetEntryByIndex(i)));
             }
 
             head = entry.Head;
@@ -104,11 +104,11 @@ namespace Velrafen
 
         public void SetBuffOn(int id, float curTime)
         {
-            for (int i = 0; i < buffLsit.Count; i++)
+            for (int i = 0; i < buffList.Count; i++)
             {
-                if (buffLsit[i].Id == id)
+                if (buffList[i].Id == id)
                 {
-                    buffLsit[i].RefreshBuff(curTime);
+                    buffList[i].RefreshBuff(curTime);
                 }
             }
         }
@@ -118,11 +118,11 @@ namespace Velrafen
             // The multiplier starts at 1 and adds the Rate of every buff still running, e.g. two
             // active buffs of 0.5 give 2.
             float multiplier = 1;
-            for (int i = 0; i < buffLsit.Count; i++)
+            for (int i = 0; i < buffList.Count; i++)
             {
-                if (buffLsit[i].EndTime >= time)
+                if (buffList[i].EndTime >= time)
                 {
-                    multiplier += buffLsit[i].Rate;
+                    multiplier += buffList[i].Rate;
                 }
             }
             
@@ -135,12 +135,12 @@ namespace Velrafen
         public bool CheckBuffChange(float time)
         {
             _isChange = false;
-            for (int i = 0; i < buffLsit.Count; i++)
+            for (int i = 0; i < buffList.Count; i++)
             {
                 // Each buff is reported only once, the first time a check finds it expired.
-                if (!buffLsit[i].isInvalid && buffLsit[i].EndTime < time)
+                if (!buffList[i].isInvalid && buffList[i].EndTime < time)
                 {
-                    buffLsit[i].isInvalid = true;
+                    buffList[i].isInvalid = true;
                     _isChange = true;
                 }
             }

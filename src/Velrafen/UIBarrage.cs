@@ -55,7 +55,7 @@ namespace Velrafen
                 _messageEntry = GetRandomEntry();
                 // The same random index picks the avatar label (0 to 9) and one of the three
                 // icons, so both follow the last drawn entry.
-                barrageItems[i].UpdateItem((_entryIndex % 10).ToString() , _nameEntry.Name, _messageEntry.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
+                barrageItems[i].UpdateItem((_entryIndex % 10).ToString() , _nameEntry.Name, _messageEntry.message , CSharpSingleton<AtlasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
             }
         }
 
@@ -70,7 +70,7 @@ namespace Velrafen
             }
             _nameEntry = GetRandomEntry();
             _messageEntry = GetRandomEntry();
-            barrageItems[_head].UpdateItem((_entryIndex % 10).ToString(), _nameEntry.Name, _messageEntry.message , CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
+            barrageItems[_head].UpdateItem((_entryIndex % 10).ToString(), _nameEntry.Name, _messageEntry.message , CSharpSingleton<AtlasManager>.Instance.GetSprite(Type.UI, spriteNameList[_entryIndex % 3]));
             _head += 1;
             // Head wraps around so the items are reused in rotation, e.g. with 7 items: 0, 1 … 6,
             // 0.

@@ -173,8 +173,8 @@ namespace Velrafen
             // 优先判断是否绑定
             if (ServerManager.IsBind)
             {
-                var status = await BonusSystem.Instance.BounsWithdraw();
-                if (status == BounsWithdrawErrorCode.Success)
+                var status = await BonusSystem.Instance.BonusWithdraw();
+                if (status == BonusWithdrawErrorCode.Success)
                 {
                     UIToastPopup.Show("提现成功");
                 }
@@ -194,8 +194,8 @@ namespace Velrafen
                     return;
                 }
 
-                var status = await BonusSystem.Instance.BounsWithdraw();
-                if (status == BounsWithdrawErrorCode.Success)
+                var status = await BonusSystem.Instance.BonusWithdraw();
+                if (status == BonusWithdrawErrorCode.Success)
                 {
                     UIToastPopup.Show("提现成功");
                 }

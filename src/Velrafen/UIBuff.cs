@@ -36,12 +36,12 @@ namespace Velrafen
 
         private void UpdateBuff(EventArguments arguments)
         {
-            _buffs = CSharpSingleton<RoleInfoManager>.Instance.roleInfoList[StarData.ID.Value].buffLsit;
+            _buffs = CSharpSingleton<RoleInfoManager>.Instance.roleInfoList[StarData.ID.Value].buffList;
             for (int i = 0; i < uIBuffItems.Length; i++)
             {
                 // Assumes there are at least as many buffs as icon slots; the time left is end
                 // time minus this clock.
-                uIBuffItems[i].UpdateBuff(CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, _buffs[i].Icon), (_buffs[i].EndTime - _curTime));
+                uIBuffItems[i].UpdateBuff(CSharpSingleton<AtlasManager>.Instance.GetSprite(Type.UI, _buffs[i].Icon), (_buffs[i].EndTime - _curTime));
             }
         }
 

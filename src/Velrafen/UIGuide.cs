@@ -101,7 +101,7 @@ namespace Velrafen
             }
         }
 
-        public void AddTrasform(Transform trans, GuideType guide = GuideType.Null)
+        public void AddTransform(Transform trans, GuideType guide = GuideType.Null)
         {
             // Text is picked by the target's object name, so renaming these objects loses their
             // hints.

@@ -114,7 +114,7 @@ namespace Velrafen
             Peach.RegisterEvent("event_money_change", UpdateMoney);
             Peach.RegisterEvent("event_open_fan_reward", OpenFanReward);
             Peach.RegisterEvent("event_check_guide", OpenGuide);
-            Peach.RegisterEvent("event_buy_fans", CreatEffect);
+            Peach.RegisterEvent("event_buy_fans", CreateEffect);
             Peach.RegisterEvent("event_click_fan_gift", ClickFanGift);
             Peach.RegisterEvent("event_open_red_packet_box", OpenRedBox);
             // Income is credited once per second through OnUpdate, not every frame.
@@ -489,7 +489,7 @@ namespace Velrafen
         /// 购买特效
         /// </summary>
         /// <param name="arguments"></param>
-        public async void CreatEffect(EventArguments arguments)
+        public async void CreateEffect(EventArguments arguments)
         {
             UIParticleEffect particleMove1 = GetEffect();
             UIParticleEffect particleMove2 = GetEffect();
@@ -498,10 +498,10 @@ namespace Velrafen
             await Delay(0.1f);
             particleMove1.ScriptsName = "hongbao";
             particleMove1.SetPos(btnBuyFan.transform.position, money.transform.position, true);
-            particleMove1.BoombToCollectCurrency(5);
+            particleMove1.BoomToCollectCurrency(5);
             particleMove2.ScriptsName = "tx-fs";
             particleMove2.SetPos(btnBuyFan.transform.position, fan.transform.position, true);
-            particleMove2.BoombToCollectCurrency(5);
+            particleMove2.BoomToCollectCurrency(5);
             // After 2 s the effects are deactivated, which returns them to the pool for GetEffect.
             await Delay(2f);
             particleMove1.SetActive(false);
@@ -520,7 +520,7 @@ namespace Velrafen
 
             particleMove1.ScriptsName = "cp-tb";
             particleMove1.SetPos(goFanReward.transform.position, red.transform.position, true);
-            particleMove1.BoombToCollectCurrency(5);
+            particleMove1.BoomToCollectCurrency(5);
             await Delay(2f);
             particleMove1.SetActive(false);
         }
@@ -563,9 +563,9 @@ namespace Velrafen
             {
                 roleList[_curRole - 1].SetActive(true);
             }
-            Sprite _sprite = AltasManager.Instance.GetSprite(Type.Head, roleInfo.head);
+            Sprite _sprite = AtlasManager.Instance.GetSprite(Type.Head, roleInfo.head);
             if (_sprite != null) ImgheadIcon.sprite = _sprite;
-            _sprite = AltasManager.Instance.GetSprite(Type.BG, roleInfo.bg);
+            _sprite = AtlasManager.Instance.GetSprite(Type.BG, roleInfo.bg);
             if (_sprite != null) imgBG2.sprite = _sprite;
             // This cached price is what OnClickBuy charges.
             _fanPrice = roleInfo.Expend;
@@ -574,7 +574,7 @@ namespace Velrafen
             // The level is shown as a fan count in units of ten thousand.
             txtFanCount.text = roleInfo.Lv + "万";
             txtName.text = roleInfo.Name;
-            _sprite = AltasManager.Instance.GetSprite(Type.UI,
+            _sprite = AtlasManager.Instance.GetSprite(Type.UI,
                 $"pj-{FigureManager.Instance.GetPromotionNum(roleInfo._ID)}");
             if (_sprite != null) quility.sprite = _sprite;
 
@@ -675,7 +675,7 @@ namespace Velrafen
 
             roleList[curRoleIndex].SetActive(true);
             roleList[nextRoleIndex].SetActive(true);
-            imgBG.sprite = AltasManager.Instance.GetSprite(Type.BG, curInfo.bg);
+            imgBG.sprite = AtlasManager.Instance.GetSprite(Type.BG, curInfo.bg);
             if (up)
             {
                 // For an up swipe, the old star and background slide up by one screen height while

@@ -13,7 +13,7 @@ namespace Velrafen
     /// <summary>
     /// Passed from a red-packet row to the withdrawal page.
     /// </summary>
-    public class WithfrawalData
+    public class WithdrawalData
     {
         public string money = "0";
         public int id = -1;
@@ -40,7 +40,7 @@ namespace Velrafen
 
         protected override void OnPageCreate(PFramework.Arguments args)
         {
-            var data = args.Get<WithfrawalData>(0);
+            var data = args.Get<WithdrawalData>(0);
             SetPrice(data.money);
             id = data.id;
 

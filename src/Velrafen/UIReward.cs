@@ -42,7 +42,7 @@ namespace Velrafen
         /// </summary>
         private void UpdateReward(EventArguments arguments)
         {
-            var list = Singleton.CSharpSingleton<RoleInfoManager>.Instance.roleInfoList[StarData.ID.Value].buffLsit;
+            var list = Singleton.CSharpSingleton<RoleInfoManager>.Instance.roleInfoList[StarData.ID.Value].buffList;
             int index = _tail - 1;
             // curIndex is the slot just before _head, which marks where the backward fill has to
             // stop.
@@ -60,7 +60,7 @@ namespace Velrafen
             {
                 if (!list[i].isInvalid)
                 {
-                    _rewardItems[index].UpdateItem("粉丝A", list[i].Name, Singleton.CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, list[i].Icon), Mathf.FloorToInt(list[i].Duration),
+                    _rewardItems[index].UpdateItem("粉丝A", list[i].Name, Singleton.CSharpSingleton<AtlasManager>.Instance.GetSprite(Type.UI, list[i].Icon), Mathf.FloorToInt(list[i].Duration),
                         Mathf.FloorToInt(list[i].EndTime - Singleton.CSharpSingleton<RoleInfoManager>.Instance.curTime));
                     index--;
                     if (index < 0)
@@ -122,7 +122,7 @@ namespace Velrafen
             #endregion
             // The head item scrolls off the top, so it is hidden before the tail is refilled.
             _rewardItems[_head].SetActive(false);
-            _rewardItems[_tail].UpdateItem("粉丝A", curGift.Name, Singleton.CSharpSingleton<AltasManager>.Instance.GetSprite(Type.UI, curGift.icon), curGift.Time, 0);
+            _rewardItems[_tail].UpdateItem("粉丝A", curGift.Name, Singleton.CSharpSingleton<AtlasManager>.Instance.GetSprite(Type.UI, curGift.icon), curGift.Time, 0);
             _rewardItems[_tail].transform.localPosition = new Vector3(-500, -130, 0);
             _rewardItems[_tail].transform.DOLocalMoveX(-280, 1);
             // Waits a little longer than the one-second tweens so the head item is moved back only

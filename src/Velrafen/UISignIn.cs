@@ -46,7 +46,7 @@ namespace Velrafen
         protected override void OnPageClose()
         {
             base.OnPageClose();
-            AdsManager.Instance.ShowInstansClose();
+            AdsManager.Instance.ShowCloseInterstitial();
         }
 
         void UpdatePage()

@@ -16,7 +16,7 @@
 //   POST /api/bonus/info              -> BonusInfoResponse (today_qualification is page 1)
 //   POST /api/bonus/today             BonusTodayQualificationRequest { page } -> BonusTodayQualification
 //   POST /api/bonus/qualification     -> {} (today's qualification taken)
-//   POST /api/bonus/withdraw          -> {} with code 0 or a BounsWithdrawErrorCode (20201 not bound,
+//   POST /api/bonus/withdraw          -> {} with code 0 or a BonusWithdrawErrorCode (20201 not bound,
 //                                        20202 already withdrawn today, 20203 nothing to withdraw)
 //
 // Red packets: 27 list items (StageRedPack shows 27 rows), sku_id 1..27, item i = Money table row i (Id = sku_id).
@@ -487,7 +487,7 @@ namespace GameServerStandIn
 
         Reply BonusWithdraw(ServerUser user)
         {
-            // Codes of Velrafen.BounsWithdrawErrorCode.
+            // Codes of Velrafen.BonusWithdrawErrorCode.
             if (!user.IsBind)
             {
                 return Fail(20201, "account not bound");

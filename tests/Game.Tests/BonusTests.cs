@@ -223,7 +223,7 @@ namespace Game.Tests
             }
 
             Assert.Contains("/api/bonus/withdraw: code 20202 bonus already withdrawn today", log.ToString());
-            Assert.Contains($"BonusSystem BounsWithdraw failed {BounsWithdrawErrorCode.WithdrawTooMuch}", log.ToString());
+            Assert.Contains($"BonusSystem BounsWithdraw failed {BonusWithdrawErrorCode.WithdrawTooMuch}", log.ToString());
             Assert.False(Toast("提现成功"));
             Assert.Equal(BonusStatus.CanGet, BonusSystem.Instance.BonusInfo.BonusStatus);
         }

@@ -53,7 +53,7 @@ namespace Game.Tests
                 Assert.True(Peach.LoadSync<GameObject>(path) != null, path);
             }
 
-            var fans = Peach.GetCfg<Fans>().GetFansRntry(Consts.first_star_id, 1);
+            var fans = Peach.GetCfg<Fans>().GetFansEntry(Consts.first_star_id, 1);
             var pages = new (string path, object[] args)[]
             {
                 (Consts.page_privacy, new object[0]),
@@ -70,7 +70,7 @@ namespace Game.Tests
                 (Consts.page_star_collect, new object[0]),
                 (Consts.page_stage_red_pack, new object[0]),
                 ("StageRedPack/Prefabs/UICashRule", new object[0]),
-                ("StageRedPack/Prefabs/UIMoney", new object[] { new WithfrawalData { money = "0.3", id = 1 } }),
+                ("StageRedPack/Prefabs/UIMoney", new object[] { new WithdrawalData { money = "0.3", id = 1 } }),
                 ("StageRedPack/Prefabs/UITip", new object[0]),
                 (Consts.page_bonus, new object[0]),
                 (Consts.page_bonus_help, new object[0]),

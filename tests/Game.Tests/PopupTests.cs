@@ -87,7 +87,7 @@ namespace Game.Tests
             }
         }
 
-        static FansEntry Fans(int tier) => Peach.GetCfg<Fans>().GetFansRntry(StarId, tier);
+        static FansEntry Fans(int tier) => Peach.GetCfg<Fans>().GetFansEntry(StarId, tier);
 
         [Fact]
         public void FanGiftBagPaysEachKindOnClickWithoutVideo()
@@ -150,7 +150,7 @@ namespace Game.Tests
         public void FreeMoneyPaysMoneyTimeByVideoAndCloseMoneyOnClose()
         {
             SetStar(15);
-            BigInteger income = BigInteger.Parse(FigureManager.Instance.AddMyGoid());
+            BigInteger income = BigInteger.Parse(FigureManager.Instance.GetTotalIncome());
             var support = Open<Support>(() => Host.Click("btnAddMoney"));
             Assert.True(support.closeBtn.gameObject.activeSelf);
             BigInteger before = Money;
@@ -270,7 +270,7 @@ namespace Game.Tests
             SetStar(10);
             UIParticleEffect effect = TestGame.Page<Balloon>().uiParticleMove;
             Until(() => !effect.IsPlaying);
-            PopupManager.Instance.StartFlay(UnityEngine.Vector3.zero, FlyType.money);
+            PopupManager.Instance.StartFly(UnityEngine.Vector3.zero, FlyType.money);
             Assert.True(effect.IsPlaying);
             TestGame.Frames(45);
             Assert.False(effect.IsPlaying);
@@ -305,7 +305,7 @@ namespace Game.Tests
                         continue;
                     }
                     // The worth of the income of every unlocked streamer, when the balloon shows.
-                    BigInteger worth = BigInteger.Parse(FigureManager.Instance.AddMyGoid()) * Setting.FreeMoneyTime;
+                    BigInteger worth = BigInteger.Parse(FigureManager.Instance.GetTotalIncome()) * Setting.FreeMoneyTime;
                     TestGame.Frames(150);
                     // The curve sways the balloon as it falls.
                     Assert.NotEqual(0f, button.GetComponent<UnityEngine.RectTransform>().anchoredPosition.x);
@@ -340,7 +340,7 @@ namespace Game.Tests
         public void PauseStampsOfflineTimeAndAnHourAwayByServerTimePaysTheTimeAwayCappedAtOneDay()
         {
             SetStar(10);
-            BigInteger income = BigInteger.Parse(FigureManager.Instance.AddMyGoid());
+            BigInteger income = BigInteger.Parse(FigureManager.Instance.GetTotalIncome());
             Host.Pause(true);
             int stamp = OfflineDate.LastClickPageTime.Value;
             Assert.InRange(stamp, ServerManager.ServerTime.NowStamp - 1, ServerManager.ServerTime.NowStamp);

@@ -197,7 +197,7 @@ namespace Game.Tests
         /// </summary>
         static void StopBuffs()
         {
-            foreach (var buff in RoleInfoManager.Instance.GetCurRoleInfo().buffLsit)
+            foreach (var buff in RoleInfoManager.Instance.GetCurRoleInfo().buffList)
             {
                 buff.EndTime = -1;
             }

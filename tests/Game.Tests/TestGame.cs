@@ -101,7 +101,7 @@ namespace Game.Tests
         public static void SteadyIncome()
         {
             int star = StarData.ID.Value;
-            foreach (Buff buff in RoleInfoManager.Instance.GetRoleInfoByID(star).buffLsit)
+            foreach (Buff buff in RoleInfoManager.Instance.GetRoleInfoByID(star).buffList)
             {
                 buff.EndTime = -1;
             }

@@ -93,7 +93,7 @@ namespace Game.Cfg
 		/// <summary>
 		/// Linear scan returning the first row with both ID and Key matching, or null if none.
 		/// </summary>
-		public FansEntry GetFansRntry(int id,int key)
+		public FansEntry GetFansEntry(int id,int key)
 		{
 			return _entryList.Find(temp => temp.ID == id && temp.Key == key);
 		}

@@ -19,7 +19,7 @@ namespace Movie.MyUtils
 
         /// <param name="controlPoint">控制点</param>
         /// <param name="segmentNum">分段数(间距快慢)</param>
-        public static Vector3[] GetBeizerList( Vector3 startPoint,Vector3 controlPoint, Vector3 endPoint, int segmentNum)
+        public static Vector3[] GetBezierList( Vector3 startPoint,Vector3 controlPoint, Vector3 endPoint, int segmentNum)
         {
             Vector3[] itemVector = new Vector3[segmentNum];
             // t runs from 1/n to 1, so the start point is left out and the end point is the last

@@ -212,7 +212,7 @@ namespace Velrafen.Ads
             ArrowSDK.INSTANCE.ads.loadNativeAd(AD_NATIVE, "", 0, Screen.width, top, bottom);
         }
 
-        public void ShowInstansClose()
+        public void ShowCloseInterstitial()
         {
             if (ArrowSDK.INSTANCE.ads.IsInterstitialReady(AD_CLOSE))
             {

@@ -208,12 +208,12 @@ namespace Velrafen.Server
         }
 
         /// <summary>
-        /// The server's code: 0 or a BounsWithdrawErrorCode; UnknownError without an answer.
+        /// The server's code: 0 or a BonusWithdrawErrorCode; UnknownError without an answer.
         /// </summary>
         public static async UniTask<int> BonusWithdraw()
         {
             var response = await Send<EmptyResponse>(PathBonusWithdraw, new EmptyRequest());
-            return response?.code ?? (int)BounsWithdrawErrorCode.UnknownError;
+            return response?.code ?? (int)BonusWithdrawErrorCode.UnknownError;
         }
 
         /// <summary>

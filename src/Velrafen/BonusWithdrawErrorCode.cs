@@ -1,6 +1,6 @@
 namespace Velrafen
 {
-    public enum BounsWithdrawErrorCode
+    public enum BonusWithdrawErrorCode
     {
         Success = 0,
         WXNotBind = 20201,

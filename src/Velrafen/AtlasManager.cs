@@ -9,7 +9,7 @@ namespace Velrafen
     /// <summary>
     /// 加载显示中使用精灵图集
     /// </summary>
-    public class AltasManager : CSharpSingleton<AltasManager>
+    public class AtlasManager : CSharpSingleton<AtlasManager>
     {
         const string iconPath = "Main/Atlas/IconAtlas";
         const string uiPath = "Main/Atlas/UIAtlas";
