@@ -26,7 +26,7 @@ public class Main : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.C))
         {
-            FigureManager.Instance.ItemAddLevel(100010, 100);
+            FigureManager.Instance.ItemAddLevel(Consts.first_star_id, 100);
         }
         if (Input.GetKeyDown(KeyCode.D))
         {

@@ -363,7 +363,7 @@ namespace Figure
             GetItemDate(id).mAddGoid = income;
             GetItemDate(id).mLevelGoid = rolesEntry.Expend;
             Save();
-            if (id == 100010)
+            if (id == Consts.first_star_id)
             {
                 EventUtility.LogEvent("cus_jiesuo_click_1" + GetItemDate(id).mLevel);
             }
@@ -387,7 +387,7 @@ namespace Figure
                     // Performer 100020 is gated on 100010's level instead of on its own mLastId.
                     if (100020 == useItemDate.useItemDateList[i].mId)
                     {
-                        canUnlock = GetItemDate(100010).mLevel >= (GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel);
+                        canUnlock = GetItemDate(Consts.first_star_id).mLevel >= (GetItemDate(useItemDate.useItemDateList[i].mId).mEndLevel);
                     }
                     if (canUnlock)
                     {

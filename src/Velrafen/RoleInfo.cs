@@ -95,7 +95,7 @@ namespace Velrafen
             _revenue = _itemDate.mAddGoid;
             // Maps the star ID and level to a flat index, e.g. ID 100020 at level 5 gives 1 × 999
             // + 4 = 1003.
-            _index = (_ID - 100010) / 10 * 999 + _lv - 1;
+            _index = (_ID - Consts.first_star_id) / 10 * 999 + _lv - 1;
             
             // Revenue is reloaded from the item data just above, so the buff multiplier is applied
             // to the base value and not stacked on itself.

@@ -33,7 +33,7 @@ namespace Velrafen
         private void OnStarLevelChanged(EventArguments args)
         {
             int id = args.Get<int>(0);
-            if (id != 100010)
+            if (id != Consts.first_star_id)
             {
                 return;
             }

@@ -13,7 +13,7 @@ namespace Velrafen
     [Serializable]
     public class StarData : DataBase
     {
-        [SerializeField] public int _id = 100010;
+        [SerializeField] public int _id = Consts.first_star_id;
         [SerializeField] public bool _freeDouble = true;
         [SerializeField] public int _buyFanTimes = 0;
         public override string DataPath => "StarData";
