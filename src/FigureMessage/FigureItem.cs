@@ -40,10 +40,10 @@ namespace FigureMessage
             get
             {
                 // Character 100020 takes its prerequisite level from 100010 instead of from
-                // mLastId. The label at 347 follows the same rule.
+                // mLastId. The unlock label in SetData follows the same rule.
                 if(100020 == _itemData.mId)
                 {
-                    return FigureManager.Instance.GetItemDate(100010).mLevel >= _itemData.mEndLevel;
+                    return FigureManager.Instance.GetItemDate(Consts.first_star_id).mLevel >= _itemData.mEndLevel;
                 }
                 else
                 {
@@ -104,7 +104,7 @@ namespace FigureMessage
             string name = FigureManager.Instance.GetItemDate(_itemData.mLastId).mName;
             if (100020 == _itemData.mId) 
             {
-                name = FigureManager.Instance.GetItemDate(100010).mName;
+                name = FigureManager.Instance.GetItemDate(Consts.first_star_id).mName;
             }
             numUnlockGoidNumText.text = string.Format("{0}粉丝数达到{1}万可解锁", name, FigureManager.Instance.GetItemDate(_itemData.mId).mEndLevel);
             playImg.sprite = FigureManager.Instance.GetSprite(itemData.mPath);
@@ -153,7 +153,7 @@ namespace FigureMessage
                 {
                     FigureManager.Instance.MoneyRemove(PlayerDataManager.Instance.moneyData.Money, _itemData.mUnclkGoid.ToString(), false);
                     FigureManager.Instance.ItemUnlock(_itemData.mId);
-                    // Unlocking with coins also makes the new streamer current; the ad path at 406
+                    // Unlocking with coins also makes the new streamer current; the ad path in Reward
                     // does not.
                     StarData.ID.Value = _itemData.mId;
                     // The data is fetched again by index so SetData redraws with the new unlocked
