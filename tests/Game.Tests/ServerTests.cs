@@ -105,8 +105,6 @@ namespace Game.Tests
         public void RewardVideosStopAtTheDailyLimit()
         {
             TestGame.MainPage();
-            // Video posts of earlier tests still on their way land first.
-            Player.Host.Wait(0.5f);
             string id = Utility.GetDeviceId();
             TestGame.Server.EditUser(id, u => { u.RvCount = Velrafen.Consts.max_rv_count - 2; u.RvDay = DateTime.UtcNow.Date; });
             try

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using GameServerStandIn;
 using PFramework;
 using PFramework.Page;
@@ -33,6 +35,7 @@ namespace Game.Tests
 
         static TestGame()
         {
+            DiagnosticListener.AllListeners.Subscribe(new Requests());
             Server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
@@ -86,7 +89,43 @@ namespace Game.Tests
                 Host.Click("BtnStartGame");
                 RunUntil(() => Page<UIMain>() != null);
             }
+            // The requests an earlier test left under way land before this test sets up its state:
+            // none in flight for ten frames, as each await after an answer resumes a frame later.
+            int idleFrames = 0;
+            RunUntil(() => (idleFrames = Requests.InFlight > 0 ? 0 : idleFrames + 1) >= 10);
             return Page<UIMain>();
+        }
+
+        /// <summary>
+        /// Counts the HTTP requests of this process that have no answer yet, from HttpClient's diagnostics.
+        /// </summary>
+        sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            public static int InFlight;
+
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(this);
+                }
+            }
+
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                {
+                    Interlocked.Increment(ref InFlight);
+                }
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                {
+                    Interlocked.Decrement(ref InFlight);
+                }
+            }
+
+            public void OnCompleted() { }
+
+            public void OnError(Exception error) { }
         }
 
         public static T Page<T>() where T : PageBase
