@@ -30,8 +30,6 @@ namespace Game.Tests
         {
             TestGame.MainPage();
             TestGame.Frames(1);
-            // Ticket posts of earlier tests still on their way land first.
-            Host.Wait(0.5f);
             ItemDate item = FigureManager.Instance.GetItemDate(StarId);
             item.mUnclk = true;
             item.mLevel = level;

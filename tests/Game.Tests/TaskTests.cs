@@ -91,8 +91,6 @@ namespace Game.Tests
                 Assert.True(row.BtnGetAward.gameObject.activeSelf);
                 Assert.False(row.BtnGoto.gameObject.activeSelf);
 
-                // Video posts of earlier tests still on their way land first.
-                Host.Wait(0.5f);
                 int tickets = Tickets, videos = User.RvCount;
                 Video(row.BtnGetAward);
                 TestGame.RunUntil(() => Tickets == tickets + 300 && User.RvCount == videos + 1);
