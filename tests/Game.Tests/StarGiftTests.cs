@@ -101,6 +101,7 @@ namespace Game.Tests
             {
                 var row = OpenRow("荧光棒");
                 Assert.True(row.FreeGo.activeSelf);
+                float given = RoleInfoManager.Instance.curTime;
                 Assert.Equal(1, Count("event_give_star_award", () => row.BtnGiveGift.onClick.Invoke()));
                 Assert.Null(TestGame.Page<UIStarGift>());
                 Assert.Equal(income * 2, BigInteger.Parse(role.Revenue));
@@ -111,7 +112,8 @@ namespace Game.Tests
                 Assert.Equal(0, Count("event_give_star_award", () => StarGiftSystem.Instance.GiveStarGift(1001)));
                 ClosePage();
 
-                TestGame.Frames(30 * 60);
+                // Up to the gift's 60th second on the buff clock, which the pages above also ran.
+                TestGame.Frames(30 * (int)(given + 60 - RoleInfoManager.Instance.curTime));
                 Assert.Equal(income * 2, BigInteger.Parse(role.Revenue));
                 TestGame.Frames(30 * 2);
                 Assert.Equal(income, BigInteger.Parse(role.Revenue));
