@@ -19,7 +19,7 @@ namespace Player
     /// </summary>
     public static class Host
     {
-        public const int FramesPerSecond = 30;
+        public const int FramesPerSecond = EngineLoop.FramesPerSecond;
 
         /// <summary>
         /// The start scene: a GameObject with Main, whose Awake starts the game; loading the scene

@@ -19,7 +19,7 @@ namespace PFramework
             int tick = 0;
             EngineLoop.AddUpdater(() =>
             {
-                // The small margin keeps float sums of frame times (30 x 1/30) on the frame that
+                // The small margin keeps the rounding of the frame time (30 / 30) on the frame that
                 // reaches the due time.
                 while (Time.time + 1e-4f >= next)
                 {

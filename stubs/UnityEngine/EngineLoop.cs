@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        public const float FrameTime = 1f / 30f;
+        public const int FramesPerSecond = 30;
+        public const float FrameTime = 1f / FramesPerSecond;
 
         internal static readonly List<GameObject> s_LiveObjects = new List<GameObject>();
         internal static readonly List<Behaviour> s_Behaviours = new List<Behaviour>();
@@ -42,9 +43,11 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.deltaTime = FrameTime;
-            Time.time += FrameTime;
-            Time.realtimeSinceStartup += FrameTime;
             Time.frameCount++;
+            // Worked out from the frame count, not summed frame by frame: a float sum drifts below
+            // the frames, and after half a minute a timer's second took 31 frames.
+            Time.time = (float)((double)Time.frameCount / FramesPerSecond);
+            Time.realtimeSinceStartup = Time.time;
 
             foreach (Behaviour b in s_Behaviours.ToArray())
             {
